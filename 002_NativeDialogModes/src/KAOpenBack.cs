@@ -1,0 +1,29 @@
+using OpenBackUnity;
+using UnityEngine;
+
+public class KAOpenBack : MonoBehaviour
+{
+	public string _AndroidSandbox;
+
+	public string _AndroidLive;
+
+	public string _IOSSandbox;
+
+	public string _IOSLive;
+
+    private void Start()
+    {
+        OpenBack sharedInstance = OpenBack.SharedInstance;
+        string text = string.Empty;
+        
+		// Only the Android live code is read, whatever the platform or build.
+		text = _AndroidLive;
+
+        // An empty or unassigned live code skips the call, so the SDK keeps whatever app code it
+        // already had.
+        if (!string.IsNullOrEmpty(text))
+        {
+            sharedInstance.changeAppCode(text);
+        }
+    }
+}
