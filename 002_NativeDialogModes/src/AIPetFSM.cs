@@ -1,5 +1,4 @@
 using UnityEngine;
-using LanvaNo.Core;
 
 /// <summary>
 /// Values follow declaration order; Unity serializes enums as ints, so reordering breaks saved

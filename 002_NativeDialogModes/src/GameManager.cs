@@ -102,17 +102,14 @@ public class GameManager : GridGenerator {
 				List<GridTile> l_FreeTiles = GetFreeGridTiles 		    ( );
 
 				if (l_FreeTiles.Count > 0 && data._Object != null) {
-					// Random.Range with int arguments excludes the upper bound, so with Count - 1
-					// the last free tile is never picked, and with a single free tile index 0 is
-					// always used.
-					int l_RandomIndex     			 = UnityEngine.Random.Range (0, l_FreeTiles.Count - 1);
-					GridTile l_RandomAvailableRect   = l_FreeTiles[l_RandomIndex];
 					bool     l_FoundSuitablePlacement= false;
 					Transform l_RefObject 			 = Instantiate(data._Object, Vector3.zero, Quaternion.identity) as Transform;
 
-					// Every try re-tests the same tile, because the random tile is chosen once
-					// before this loop; _PlacementTries only repeats the same CanPlaceItem check.
+					// Each try tests a free tile picked at random over the whole list (Random.Range
+					// with int arguments excludes the upper bound, Count).
 					for (int j = 0; j < _PlacementTries; ++j) {
+						int l_RandomIndex     			 = UnityEngine.Random.Range (0, l_FreeTiles.Count);
+						GridTile l_RandomAvailableRect   = l_FreeTiles[l_RandomIndex];
 						l_RefObject.position = new Vector3 (l_RandomAvailableRect._GridTileRect.xMin, l_RefObject.position.y, l_RandomAvailableRect._GridTileRect.yMin);
 						if (CanPlaceItem (l_RefObject.gameObject)) {
 							l_FoundSuitablePlacement = true;

@@ -1,0 +1,6 @@
+/// <summary>
+/// A ride's data, handed to RideDataEventHandler.
+/// </summary>
+public class RideData
+{
+}

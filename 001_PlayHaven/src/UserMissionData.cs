@@ -1,0 +1,6 @@
+/// <summary>
+/// The player's mission data, handed to UserMissionDataEventHandler.
+/// </summary>
+public class UserMissionData
+{
+}

@@ -1,0 +1,66 @@
+// The example host: it does the engine's part. It loads the scene named on the command line, runs
+// frames at a fixed step and reads typed commands until quit or the end of input.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+	public static void Main(string[] inArgs)
+	{
+		Scenes.Register();
+		EngineHost.LoadScene(inArgs.Length > 0 ? inArgs[0] : "Battle");
+		EngineHost.Frame();
+		Print();
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) continue;
+			switch (words[0])
+			{
+			case "quit":
+				return;
+			case "click":
+				EngineHost.Click(Number(words[1]), Number(words[2]));
+				break;
+			case "key":
+				EngineHost.HoldKey(Enum.Parse<KeyCode>(words[1], true), int.Parse(words[2]));
+				break;
+			case "scroll":
+				EngineHost.Scroll(Number(words[1]));
+				break;
+			case "wait":
+				EngineHost.Frames(int.Parse(words[1]));
+				break;
+			case "scene":
+				EngineHost.LoadScene(words[1]);
+				EngineHost.Frame();
+				break;
+			default:
+				Console.WriteLine("Unknown command: " + words[0]);
+				continue;
+			}
+			Print();
+		}
+	}
+
+	static float Number(string inText) { return float.Parse(inText, CultureInfo.InvariantCulture); }
+
+	/// <summary>What OnGUI drew in the last frame, then each object with a renderer at its screen point.</summary>
+	static void Print()
+	{
+		Console.WriteLine("-- drawn");
+		foreach (GuiItem item in EngineHost.Drawn) Console.WriteLine("  " + item);
+		Console.WriteLine("-- objects");
+		foreach (GameObject o in EngineHost.Objects)
+		{
+			Renderer renderer = o.GetComponent<Renderer>();
+			Vector2? point = EngineHost.ToScreen(o.transform.position);
+			if (renderer == null || !renderer.enabled || !o.activeInHierarchy || point == null) continue;
+			TextMesh text = o.GetComponent<TextMesh>();
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at {1:F0} {2:F0} {3}{4}", o.name, point.Value.x, point.Value.y,
+				renderer.sharedMaterial == null ? "" : renderer.sharedMaterial.color.ToString(), text == null ? "" : " \"" + text.text + "\""));
+		}
+	}
+}

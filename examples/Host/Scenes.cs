@@ -1,0 +1,95 @@
+// The example host's scenes, built in code the way the game's scene files set them up.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Scenes
+{
+	public static void Register()
+	{
+		EngineHost.RegisterScene("Battle", Battle);
+	}
+
+	/// <summary>A camera looking down on a 10 by 10 grid, with two units a side, obstacles and rough ground.</summary>
+	public static void Battle()
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(10, 20, 5);
+		camera.transform.rotation = Quaternion.Euler(90, 0, 0);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<CamMove>();
+
+		GameObject plane = new GameObject("SelectionPlane");
+		BoxCollider planeCollider = plane.AddComponent<BoxCollider>();
+		planeCollider.size = new Vector3(1, 0.1f, 1);
+		planeCollider.center = new Vector3(0, -0.05f, 0);
+
+		GameManager manager = new GameObject("GridGenerator").AddComponent<GameManager>();
+		manager._GridTileHighlightObject = EngineHost.Prefab(() => Box("Tile", new Vector3(2, 0.01f, 1), Vector3.zero, Color.green));
+		manager._SelectionPlane = plane.transform;
+		manager._UserUnits = new List<Transform> { Unit("Knight", UnitType.Friend, 120, Color.blue), Unit("Archer", UnitType.Friend, 80, Color.cyan) };
+		manager._EnemyUnits = new List<Transform> { Unit("Orc", UnitType.Enemy, 100, Color.red), Unit("Goblin", UnitType.Enemy, 60, Color.magenta) };
+		manager._DamageEffect = EngineHost.Prefab(() =>
+		{
+			GameObject damage = new GameObject("DamageText");
+			damage.AddComponent<MeshRenderer>();
+			damage.AddComponent<TextMesh>();
+			damage.AddComponent<ShowDamage>();
+			return damage;
+		}).transform;
+		manager._AttackDirection = EngineHost.Prefab(() =>
+		{
+			GameObject line = new GameObject("AttackLine");
+			line.AddComponent<LineRenderer>();
+			line.AddComponent<ShowAttackDirection>();
+			return line;
+		}).transform;
+		Transform rock = EngineHost.Prefab(() =>
+		{
+			GameObject o = Box("Rock", new Vector3(2, 2, 1), new Vector3(1, 1, 0.5f), Color.gray);
+			o.AddComponent<ObstacleInfo>()._Height = 2;
+			return o;
+		}).transform;
+		Transform mud = EngineHost.Prefab(() =>
+		{
+			GameObject o = Box("Mud", new Vector3(2, 0.2f, 1), new Vector3(1, 0.1f, 0.5f), Color.black);
+			o.AddComponent<TerrainInfo>()._MovementCost = 2;
+			return o;
+		}).transform;
+		manager._Objects = new List<ObjectData> { new ObjectData { _Object = rock, _SpawnCount = 6 }, new ObjectData { _Object = mud, _SpawnCount = 6 } };
+	}
+
+	static GameObject Box(string inName, Vector3 inSize, Vector3 inCenter, Color inColor)
+	{
+		GameObject o = new GameObject(inName);
+		o.AddComponent<MeshRenderer>().sharedMaterial = new Material { color = inColor };
+		BoxCollider box = o.AddComponent<BoxCollider>();
+		box.size = inSize;
+		box.center = inCenter;
+		return o;
+	}
+
+	/// <summary>A unit with a melee and a ranged weapon and a health bar over it.</summary>
+	static Transform Unit(string inName, UnitType inType, float inHealth, Color inColor)
+	{
+		return EngineHost.Prefab(() =>
+		{
+			GameObject unit = Box(inName, Vector3.one, new Vector3(0, 0.5f, 0), inColor);
+			GameObject bar = new GameObject("HPBar");
+			bar.transform.parent = unit.transform;
+			bar.transform.localPosition = new Vector3(0, 1.5f, 0);
+			bar.transform.localScale = new Vector3(1, 0.1f, 0.1f);
+			unit.AddComponent<HealthBar>()._HPBar = bar.transform;
+			unit.AddComponent<UnitAttribute>()._Attribute = new Attribute
+			{
+				_MeshRenderer = unit.GetComponent<MeshRenderer>(), _Health = inHealth, _Type = inType, _Height = 1, _ActionCount = 2,
+				_WeaponInfo = new List<WeaponInfo>
+				{
+					new WeaponInfo { _WeaponName = "Sword", _Damage = 40, _Priority = 1 },
+					new WeaponInfo { _WeaponName = "Bow", _CoolDown = 2, _Damage = 25, _Priority = 2, _Range = 6, _RetreatRange = 2 },
+				},
+			};
+			return unit;
+		}).transform;
+	}
+}
