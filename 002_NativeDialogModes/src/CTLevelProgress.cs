@@ -15,6 +15,7 @@ public class CTLevelProgress : KAMonoBase
 	/// </summary>
 	public int _PairDataID = 3569;
 	public int _MaxMissionVisitedCount = 1;
+	public string _DataURL = "CraftTraptionsData.xml";
 
 	public CraftTraptionsHintData[] _CraftTraptionsHintData;
 	public LocaleString _NonMemberText = new LocaleString("This is available to members only. Do you want to become a member?");
@@ -105,6 +106,7 @@ public class CTLevelProgress : KAMonoBase
 	void Start()
 	{
 		PairData.Load(_PairDataID, OnPairDataLoaded);
+		RsResourceManager.Load(_DataURL, XmlLoadEventHandler);
 	}
 
 	void OnPairDataLoaded(PairData pData, object inUserData)

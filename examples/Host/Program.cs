@@ -33,6 +33,12 @@ public static class Program
 			case "wait":
 				EngineHost.Frames(int.Parse(words[1]));
 				break;
+			case "type":
+				EngineHost.Type(line.Substring(line.IndexOf("type") + 4).Trim());
+				break;
+			case "press":
+				if (!Ui.Press(words[1])) Console.WriteLine("No widget " + words[1] + " to press.");
+				break;
 			case "scene":
 				EngineHost.LoadScene(words[1]);
 				EngineHost.Frame();
@@ -62,5 +68,7 @@ public static class Program
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at {1:F0} {2:F0} {3}{4}", o.name, point.Value.x, point.Value.y,
 				renderer.sharedMaterial == null ? "" : renderer.sharedMaterial.color.ToString(), text == null ? "" : " \"" + text.text + "\""));
 		}
+		Console.WriteLine("-- widgets");
+		foreach (KAWidget widget in Ui.Shown()) Console.WriteLine("  " + widget.name + " \"" + widget._Text + "\"");
 	}
 }

@@ -1,5 +1,6 @@
 // The example host's scenes, built in code the way the game's scene files set them up.
 using System.Collections.Generic;
+using KnowledgeAdventure;
 using UnityEngine;
 
 public static class Scenes
@@ -7,6 +8,7 @@ public static class Scenes
 	public static void Register()
 	{
 		EngineHost.RegisterScene("Battle", Battle);
+		EngineHost.RegisterScene("Puzzle", Puzzle);
 	}
 
 	/// <summary>A camera looking down on a 10 by 10 grid, with two units a side, obstacles and rough ground.</summary>
@@ -91,5 +93,17 @@ public static class Scenes
 			};
 			return unit;
 		}).transform;
+	}
+
+	/// <summary>Puzzle level 2 in play, with the level progress, the console and its cheats.</summary>
+	public static void Puzzle()
+	{
+		CTLevelProgress progress = new GameObject("PfCTLevelProgress").AddComponent<CTLevelProgress>();
+		progress._CraftTraptionsHintData = new[] { new CraftTraptionsHintData { _ItemID = 8001 }, new CraftTraptionsHintData { _ItemID = 8002 } };
+		progress.pCurrentLevel = 2;
+		new GameObject("PfIMGLevelManager").AddComponent<IMGLevelManager>();
+		GameObject console = new GameObject("PfKAConsole");
+		console.AddComponent<KAConsole>();
+		console.AddComponent<CraftTraptionsConsole>();
 	}
 }

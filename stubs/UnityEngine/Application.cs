@@ -13,6 +13,12 @@ namespace UnityEngine
 		public static void LoadLevel(int inIndex) { EngineHost.RequestScene(EngineHost.sSceneOrder[inIndex]); }
 	}
 
+	/// <summary>Marks a static method that runs once before the first scene loads.</summary>
+	[System.AttributeUsage(System.AttributeTargets.Method)]
+	public sealed class RuntimeInitializeOnLoadMethodAttribute : System.Attribute {}
+
+	public class AudioClip : Object {}
+
 	public static class Debug
 	{
 		public static void Log(object inMessage) { EngineHost.WriteLine(inMessage?.ToString()); }
@@ -35,5 +41,15 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string inSceneName) { EngineHost.RequestScene(inSceneName); }
 
 		public static Scene GetActiveScene() { return new Scene { name = EngineHost.sActiveScene }; }
+
+		/// <summary>Raised with the previous and the next scene when a load switches the active scene, before the next one is built.</summary>
+		public static event System.Action<Scene, Scene> activeSceneChanged;
+
+		internal static void ChangeActiveScene(string inNext)
+		{
+			Scene previous = GetActiveScene();
+			EngineHost.sActiveScene = inNext;
+			if (activeSceneChanged != null) activeSceneChanged(previous, GetActiveScene());
+		}
 	}
 }

@@ -18,6 +18,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> sScenes = new Dictionary<string, Action>();
 		static readonly List<Object> sDestroyQueue = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly HashSet<Assembly> sInitialized = new HashSet<Assembly>();
 		static bool sInFrame;
 		static string sPendingScene;
 
@@ -52,11 +53,26 @@ namespace UnityEngine
 				if (o.pLive && o.transform.parent == null) DestroyNow(o);
 				sObjects.Remove(o);
 			}
-			sActiveScene = inName;
+			RunInitializers();
+			UnityEngine.SceneManagement.SceneManager.ChangeActiveScene(inName);
 			sHoldAwake++;
 			sScenes[inName]();
 			sHoldAwake--;
 			foreach (GameObject o in sObjects.ToList()) if (o.transform.parent == null) AwakeAll(o);
+		}
+
+		/// <summary>Runs each [RuntimeInitializeOnLoadMethod] once, in the assemblies built on this engine.</summary>
+		static void RunInitializers()
+		{
+			Queue<Assembly> pending = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+			while (pending.Count > 0)
+			{
+				Assembly assembly = pending.Dequeue();
+				if (!assembly.GetReferencedAssemblies().Any(n => n.Name == "UnityEngine") || !sInitialized.Add(assembly)) continue;
+				foreach (AssemblyName reference in assembly.GetReferencedAssemblies()) pending.Enqueue(Assembly.Load(reference));
+				foreach (MethodInfo method in assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)))
+					if (method.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))) method.Invoke(null, null);
+			}
 		}
 
 		/// <summary>Objects built inside are prefabs: they are not in the scene and do not run.</summary>
@@ -78,6 +94,8 @@ namespace UnityEngine
 			sActiveScene = string.Empty;
 			sPlatform = RuntimePlatform.LinuxPlayer;
 			Input.Clear();
+			PlayerPrefs.sValues = null;
+			Resources.sLoaded.Clear();
 			GUI.sDrawn.Clear();
 			Log.Clear();
 		}
@@ -125,6 +143,21 @@ namespace UnityEngine
 			Input.sHeld.Add(inKey);
 			Frames(inFrames);
 			Input.sHeld.Remove(inKey);
+		}
+
+		/// <summary>Types the text and Enter in one frame, through Input.inputString.</summary>
+		public static void Type(string inText)
+		{
+			Input.sInputString = inText + "\n";
+			Frame();
+			Input.sInputString = string.Empty;
+		}
+
+		/// <summary>The folder where PlayerPrefs.Save writes; a fresh folder starts empty.</summary>
+		public static string DataFolder
+		{
+			get { return PlayerPrefs.sFolder; }
+			set { PlayerPrefs.sFolder = value; PlayerPrefs.sValues = null; }
 		}
 
 		public static void Scroll(float inAmount)

@@ -49,6 +49,8 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return sMousePosition; } }
 
+		public static string inputString { get { return sInputString; } }
+
 		public static float GetAxis(string inAxisName) { return inAxisName == "Mouse ScrollWheel" ? sScroll : 0; }
 	}
 

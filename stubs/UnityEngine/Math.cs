@@ -175,6 +175,7 @@ namespace UnityEngine
 	{
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }

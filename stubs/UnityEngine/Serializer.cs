@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -115,7 +116,8 @@ namespace UnityEngine
 			}
 			if (type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
 			{
-				object copy = Activator.CreateInstance(type, true);
+				object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+					? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
 				CopyFields(ioValue, copy, inMap, inDepth + 1);
 				ioValue = copy;
 				return true;

@@ -11,7 +11,7 @@ public class BattleTests
 	/// <summary>The example's battle on a smaller grid with no obstacles or terrain.</summary>
 	static GameManager Open(int inSize, Action<GameManager> inChange = null)
 	{
-		Scene.Load("Test", () =>
+		Scene.Load("Battle", () =>
 		{
 			GameManager manager = Manager();
 			manager._Objects.Clear();
@@ -213,7 +213,7 @@ public class BattleTests
 	[Fact]
 	public void PlacementTriesAFreeTileAtRandomOnEachTry()
 	{
-		Scene.Load("Test", () =>
+		Scene.Load("Battle", () =>
 		{
 			GameManager manager = Manager();
 			manager._HorizontalTiles = 1;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,19 +10,34 @@ using Xunit;
 /// <summary>Loads a scene the way the example host does, with a change before it starts, and plays it.</summary>
 public static class Scene
 {
-	public static void Load(string inName, Action inChange = null)
+	static readonly Dictionary<string, Action> sBuilders = new Dictionary<string, Action> { { "Battle", Scenes.Battle }, { "Puzzle", Scenes.Puzzle } };
+
+	/// <summary>A new run with fresh saved data and server account, entered from another scene when one is named.</summary>
+	public static void Load(string inName, Action inChange = null, string inFrom = null)
+	{
+		EngineHost.DataFolder = Directory.CreateTempSubdirectory().FullName;
+		GameServer.Reset();
+		Start(inFrom);
+		if (inChange != null) EngineHost.RegisterScene(inName, () => { sBuilders[inName](); inChange(); });
+		EngineHost.LoadScene(inName);
+		EngineHost.Frame();
+	}
+
+	/// <summary>Another run of the host, with the data saved so far.</summary>
+	public static void Restart(string inName)
+	{
+		Start(null);
+		EngineHost.LoadScene(inName);
+		EngineHost.Frame();
+	}
+
+	static void Start(string inFrom)
 	{
 		EngineHost.Reset();
 		EngineHost.WriteToConsole = false;
 		EngineHost.Seed(7);
 		Scenes.Register();
-		EngineHost.RegisterScene("Test", () =>
-		{
-			Scenes.Battle();
-			if (inChange != null) inChange();
-		});
-		EngineHost.LoadScene(inName);
-		EngineHost.Frame();
+		if (inFrom != null) EngineHost.LoadScene(inFrom);
 	}
 
 	public static T Find<T>(string inObject) { return GameObject.Find(inObject).GetComponent<T>(); }

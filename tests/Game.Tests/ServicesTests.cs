@@ -23,7 +23,7 @@ public class ServicesTests
 	[Fact]
 	public void TheWebViewAdOpensLogsPageMessagesAndClosesBackToTheFirstScene()
 	{
-		Scene.Load("Test");
+		Scene.Load("Battle");
 		lordaLix ad = new GameObject("Ad").AddComponent<lordaLix>();
 		ad.init("banner", 42);
 		WebViewObject view = ad.webViewObject;

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class CraftTraptionsHintData
+{
+	public int _ItemID;
+}

@@ -1,0 +1,6 @@
+public class CraftTraptionsMissionLevel
+{
+	public string LevelName;
+	public bool CheckMembership;
+	public int RequiredItem;
+}

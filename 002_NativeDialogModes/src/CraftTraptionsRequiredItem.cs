@@ -1,0 +1,5 @@
+public class CraftTraptionsRequiredItem
+{
+	public int? Quantity;
+	public int? ItemID;
+}
