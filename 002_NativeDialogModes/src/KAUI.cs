@@ -6,9 +6,10 @@ using UnityEngine;
 /// </summary>
 public class KAUI : KAMonoBase
 {
+	public bool _Visible = true;
+
 	static KAUI mExclusiveUI = null;
 
-	bool mVisible = true;
 	int mPriority;
 	Color mMaskColor;
 
@@ -48,12 +49,12 @@ public class KAUI : KAMonoBase
 
 	public virtual void SetVisibility(bool inVisible)
 	{
-		mVisible = inVisible;
+		_Visible = inVisible;
 	}
 
 	public virtual bool GetVisibility()
 	{
-		return mVisible;
+		return _Visible;
 	}
 
 	public virtual void OnClick(KAWidget inWidget)

@@ -9,6 +9,7 @@ public static class Scenes
 	{
 		EngineHost.RegisterScene("Battle", Battle);
 		EngineHost.RegisterScene("Puzzle", Puzzle);
+		EngineHost.RegisterScene("Swim", Swim);
 	}
 
 	/// <summary>A camera looking down on a 10 by 10 grid, with two units a side, obstacles and rough ground.</summary>
@@ -105,5 +106,29 @@ public static class Scenes
 		GameObject console = new GameObject("PfKAConsole");
 		console.AddComponent<KAConsole>();
 		console.AddComponent<CraftTraptionsConsole>();
+	}
+
+	/// <summary>The avatar on the shore, a swim trigger at the water's edge, the water and the hidden swim prompt.</summary>
+	public static void Swim()
+	{
+		GameObject avatar = Box("PfAvatar", new Vector3(1, 2, 1), new Vector3(0, 1, 0), Color.white);
+		avatar.transform.position = new Vector3(-5, 0, 0);
+		avatar.AddComponent<AvAvatar>();
+		UWSwimmingZone zone = Trigger("SwimZone", new Vector3(8, 2, 3), new Vector3(6, 1, 0)).AddComponent<UWSwimmingZone>();
+		UWSwimmingCSM prompt = new GameObject("PfUiSwimmingCSM").AddComponent<UWSwimmingCSM>();
+		prompt._Visible = false;
+		UWSwimmingTrigger trigger = Trigger("SwimTrigger", new Vector3(3, 2, 3), new Vector3(1.5f, 1, 0)).AddComponent<UWSwimmingTrigger>();
+		trigger._UWSwimZone = zone;
+		trigger._UWSwimCSM = prompt;
+	}
+
+	static GameObject Trigger(string inName, Vector3 inSize, Vector3 inCenter)
+	{
+		GameObject o = new GameObject(inName);
+		BoxCollider box = o.AddComponent<BoxCollider>();
+		box.size = inSize;
+		box.center = inCenter;
+		box.isTrigger = true;
+		return o;
 	}
 }

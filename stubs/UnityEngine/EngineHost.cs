@@ -90,6 +90,7 @@ namespace UnityEngine
 			foreach (GameObject o in sObjects.ToList()) if (o.pLive && o.transform.parent == null) DestroyNow(o);
 			sObjects.Clear();
 			sDestroyQueue.Clear();
+			Physics.sTouching.Clear();
 			sPendingScene = null;
 			sActiveScene = string.Empty;
 			sPlatform = RuntimePlatform.LinuxPlayer;
@@ -112,6 +113,7 @@ namespace UnityEngine
 				b.mStarted = true;
 				Call(b, "Start", null);
 			}
+			Physics.UpdateTriggers();
 			foreach (MonoBehaviour b in behaviours) if (b.mStarted && Runs(b)) Call(b, "Update", null);
 			foreach (MonoBehaviour b in behaviours) if (b.mStarted && Runs(b)) Call(b, "LateUpdate", null);
 			GUI.sDrawn.Clear();

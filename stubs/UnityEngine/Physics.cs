@@ -72,6 +72,36 @@ namespace UnityEngine
 			return hits.OrderBy(h => h.distance).ToList();
 		}
 
+		internal static HashSet<(Collider, Collider)> sTouching = new HashSet<(Collider, Collider)>();
+
+		/// <summary>Sends OnTriggerEnter and OnTriggerExit to both objects as a trigger's box starts or stops overlapping another box.</summary>
+		internal static void UpdateTriggers()
+		{
+			List<Collider> colliders = Colliders().ToList();
+			HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < colliders.Count; i++)
+				for (int j = i + 1; j < colliders.Count; j++)
+					if ((colliders[i].isTrigger || colliders[j].isTrigger) && Overlap(colliders[i].bounds, colliders[j].bounds))
+						touching.Add((colliders[i], colliders[j]));
+			foreach ((Collider a, Collider b) in touching.Except(sTouching).ToList()) Send("OnTriggerEnter", a, b);
+			foreach ((Collider a, Collider b) in sTouching.Except(touching).ToList())
+				if (!a.mDestroyed && !b.mDestroyed) Send("OnTriggerExit", a, b);
+			sTouching = touching;
+		}
+
+		static bool Overlap(Bounds inA, Bounds inB)
+		{
+			for (int axis = 0; axis < 3; axis++)
+				if (Get(inA.max, axis) <= Get(inB.min, axis) || Get(inB.max, axis) <= Get(inA.min, axis)) return false;
+			return true;
+		}
+
+		static void Send(string inMessage, Collider inA, Collider inB)
+		{
+			inA.gameObject.SendMessage(inMessage, inB, SendMessageOptions.DontRequireReceiver);
+			inB.gameObject.SendMessage(inMessage, inA, SendMessageOptions.DontRequireReceiver);
+		}
+
 		static float Get(Vector3 inVector, int inAxis) { return inAxis == 0 ? inVector.x : inAxis == 1 ? inVector.y : inVector.z; }
 
 		public static bool Raycast(Ray inRay, out RaycastHit outHit)
