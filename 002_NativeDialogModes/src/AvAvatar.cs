@@ -6,10 +6,21 @@ using UnityEngine;
 public class AvAvatar : KAMonoBase
 {
 	static GameObject mObject = null;
+	static bool mInputEnabled = true;
 
 	public static GameObject pObject
 	{
 		get { return mObject; }
+	}
+
+	public static bool pInputEnabled
+	{
+		get { return mInputEnabled; }
+	}
+
+	public static void EnableAllInputs(bool inEnable)
+	{
+		mInputEnabled = inEnable;
 	}
 
 	void Awake()

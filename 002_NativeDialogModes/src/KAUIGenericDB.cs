@@ -12,6 +12,26 @@ public class KAUIGenericDB : KAUI
 	public string _OKMessage;
 	public string _CloseMessage;
 
+	bool mDestroyOnClick;
+
+	public void SetText(string inText, bool inLocalize)
+	{
+		FindItem("TxtDialog").SetText(inText);
+	}
+
+	/// <summary>
+	/// Exclusive with the default mask.
+	/// </summary>
+	public void SetExclusive()
+	{
+		SetExclusive(new Color(0.5f, 0.5f, 0.5f, 0.5f));
+	}
+
+	public void SetDestroyOnClick(bool inDestroyOnClick)
+	{
+		mDestroyOnClick = inDestroyOnClick;
+	}
+
 	public void SetButtonVisibility(bool inYes, bool inNo, bool inOK, bool inClose)
 	{
 		FindItem("YesBtn").SetVisibility(inYes);
@@ -35,5 +55,8 @@ public class KAUIGenericDB : KAUI
 
 		if (_MessageObject != null && !string.IsNullOrEmpty(message))
 			_MessageObject.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+
+		if (mDestroyOnClick)
+			Destroy(gameObject);
 	}
 }

@@ -10,6 +10,19 @@ namespace UnityEngine
 	{
 		public static RuntimePlatform platform { get { return EngineHost.sPlatform; } }
 
+		public static bool isEditor { get { return false; } }
+
+		/// <summary>
+		/// The page of a web build: a purchase page that is opened closes, on the next frame, with
+		/// nothing bought, telling the named object so.
+		/// </summary>
+		public static void ExternalCall(string inFunctionName, params object[] inArgs)
+		{
+			GameObject target = GameObject.Find((string)inArgs[0]);
+			if (inFunctionName == "OpenCashPurchasePage") EngineHost.sNextFrame.Add(() => target.SendMessage("EndCashPurchase"));
+			else if (inFunctionName == "OpenMembershipPurchasePage") EngineHost.sNextFrame.Add(() => target.SendMessage("EndMembershipPurchase", 0));
+		}
+
 		public static void LoadLevel(int inIndex) { EngineHost.RequestScene(EngineHost.sSceneOrder[inIndex]); }
 	}
 
@@ -18,6 +31,11 @@ namespace UnityEngine
 	public sealed class RuntimeInitializeOnLoadMethodAttribute : System.Attribute {}
 
 	public class AudioClip : Object {}
+
+	public static class AudioListener
+	{
+		public static float volume = 1;
+	}
 
 	public static class Debug
 	{

@@ -19,6 +19,7 @@ namespace UnityEngine
 		static readonly List<Object> sDestroyQueue = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
 		static readonly HashSet<Assembly> sInitialized = new HashSet<Assembly>();
+		internal static readonly List<Action> sNextFrame = new List<Action>();
 		static bool sInFrame;
 		static string sPendingScene;
 
@@ -34,6 +35,9 @@ namespace UnityEngine
 		public static IEnumerable<GameObject> Objects { get { return sObjects.Where(o => o.pLive).ToList(); } }
 
 		public static float DeltaTime { get { return Time.deltaTime; } set { Time.deltaTime = value; } }
+
+		/// <summary>The platform the game runs on; the Linux player unless a test runs as another.</summary>
+		public static RuntimePlatform Platform { get { return sPlatform; } set { sPlatform = value; } }
 
 		public static void Seed(int inSeed) { Random.sRandom = new System.Random(inSeed); }
 
@@ -94,6 +98,9 @@ namespace UnityEngine
 			sPendingScene = null;
 			sActiveScene = string.Empty;
 			sPlatform = RuntimePlatform.LinuxPlayer;
+			sNextFrame.Clear();
+			AudioListener.volume = 1;
+			Screen.fullScreen = true;
 			Input.Clear();
 			PlayerPrefs.sValues = null;
 			Resources.sLoaded.Clear();
@@ -105,6 +112,9 @@ namespace UnityEngine
 		{
 			sInFrame = true;
 			Input.BeginFrame();
+			List<Action> answers = sNextFrame.ToList();
+			sNextFrame.Clear();
+			foreach (Action answer in answers) answer();
 			List<MonoBehaviour> behaviours = sObjects.Where(o => o.pLive && o.activeInHierarchy)
 				.SelectMany(o => o.mComponents.OfType<MonoBehaviour>()).Where(b => b.enabled && b.mAwoken).ToList();
 			foreach (MonoBehaviour b in behaviours)

@@ -63,6 +63,7 @@ namespace UnityEngine
 	{
 		public static int width { get; internal set; } = 800;
 		public static int height { get; internal set; } = 600;
+		public static bool fullScreen = true;
 	}
 
 	/// <summary>What OnGUI drew this frame, for the host to print.</summary>

@@ -125,6 +125,8 @@ namespace UnityEngine
 			return mComponents.FirstOrDefault(c => !c.mDestroyed && inType.IsInstanceOfType(c));
 		}
 
+		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+
 		public T[] GetComponentsInChildren<T>(bool inIncludeInactive = false)
 		{
 			List<T> found = new List<T>();

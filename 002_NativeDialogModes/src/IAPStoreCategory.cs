@@ -1,0 +1,5 @@
+public enum IAPStoreCategory
+{
+	GEMS,
+	MEMBERSHIP,
+}

@@ -1,0 +1,7 @@
+public class UtUtilities
+{
+	public static bool IsConnectedToWWW()
+	{
+		return CydaVio.IsWWWConnected();
+	}
+}
