@@ -28,6 +28,12 @@ public class PairData
 		return inDefault;
 	}
 
+	public string GetStringValue(string inKey, string inDefault)
+	{
+		string value;
+		return mValues.TryGetValue(inKey, out value) ? value : inDefault;
+	}
+
 	public void SetValueAndSave(string inKey, string inValue)
 	{
 		mValues[inKey] = inValue;

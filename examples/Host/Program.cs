@@ -69,6 +69,7 @@ public static class Program
 				renderer.sharedMaterial == null ? "" : renderer.sharedMaterial.color.ToString(), text == null ? "" : " \"" + text.text + "\""));
 		}
 		Console.WriteLine("-- widgets");
-		foreach (KAWidget widget in Ui.Shown()) Console.WriteLine("  " + widget.name + " \"" + widget._Text + "\"");
+		foreach (KAWidget widget in Ui.Shown())
+			Console.WriteLine("  " + widget.name + " \"" + widget._Text + "\"" + (widget._ProgressLevel > 0 ? string.Format(CultureInfo.InvariantCulture, " {0:F2}", widget._ProgressLevel) : ""));
 	}
 }

@@ -10,6 +10,7 @@ public static class Scenes
 		EngineHost.RegisterScene("Battle", Battle);
 		EngineHost.RegisterScene("Puzzle", Puzzle);
 		EngineHost.RegisterScene("Swim", Swim);
+		EngineHost.RegisterScene("Farm", Farm);
 	}
 
 	/// <summary>A camera looking down on a 10 by 10 grid, with two units a side, obstacles and rough ground.</summary>
@@ -130,5 +131,91 @@ public static class Scenes
 		box.center = inCenter;
 		box.isTrigger = true;
 		return o;
+	}
+
+	/// <summary>
+	/// The farm seen from above: two wells and a crop on a grid of six cells, the water tutorial, the
+	/// avatar with its toolbar, and the console.
+	/// </summary>
+	public static void Farm()
+	{
+		SeedFarmAccount();
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(2, 10, 1);
+		camera.transform.rotation = Quaternion.Euler(90, 0, 0);
+		camera.AddComponent<Camera>();
+
+		GameObject toolbar = new GameObject("PfUiToolbar");
+		new GameObject("PfAvatar").AddComponent<AvAvatar>()._Toolbar = toolbar;
+
+		FarmGridManager grid = new GameObject("PfFarmGridManager").AddComponent<FarmGridManager>();
+		for (int i = 0; i < 6; i++)
+			grid._Cells.Add(new FarmGridCell { _Position = new Vector3(i % 3 * 2, 0, i / 3 * 2), _IsUnlocked = i < 5 });
+
+		FarmWaterTutorial tutorial = new GameObject("PfFarmWaterTutorial").AddComponent<FarmWaterTutorial>();
+		tutorial._TutorialKeyName = "FarmWaterTutorial";
+		tutorial._TutSteps = new[]
+		{
+			new TutorialStep { _Name = "Wells", _Text = "Your wells give water to your crops." },
+			new TutorialStep { _Name = "ClickWell", _Text = "Click a well.", _WaitForEvent = "Activate" },
+			new TutorialStep { _Name = "Refill", _Text = "Choose Refill to fill it up for gems.", _WaitForEvent = "Refill" },
+			new TutorialStep { _Name = "Done", _Text = "Well done!" },
+		};
+
+		FarmManager farm = new GameObject("PfFarmManager").AddComponent<FarmManager>();
+		farm._RoomID = "Farm";
+		farm._WaterTutorial = tutorial.gameObject;
+		farm._GridManager = grid;
+
+		Well("PfWell01", 1, new Vector3(0, 0, 0));
+		Well("PfWell02", 2, new Vector3(2, 0, 0));
+		GameObject crop = Box("PfCrop", new Vector3(1.5f, 0.5f, 1.5f), new Vector3(0, 0.25f, 0), Color.green);
+		crop.transform.position = new Vector3(4, 0, 0);
+		crop.AddComponent<ObClickable>();
+		FarmItem cropItem = crop.AddComponent<FarmItem>();
+		cropItem._MenuItems = new[] { "Harvest" };
+
+		GameObject console = new GameObject("PfKAConsole");
+		console.AddComponent<KAConsole>();
+		console.AddComponent<FarmConsole>();
+	}
+
+	/// <summary>A well that fills one unit each 5 seconds, up to 3 at farm rank 1 and 5 at rank 2.</summary>
+	static void Well(string inName, int inPositionID, Vector3 inPosition)
+	{
+		GameObject o = Box(inName, new Vector3(1.5f, 1, 1.5f), new Vector3(0, 0.5f, 0), Color.blue);
+		o.transform.position = inPosition;
+		o.AddComponent<ObClickable>();
+		WellFarmItem well = o.AddComponent<WellFarmItem>();
+		well._ItemID = 7001;
+		well._UserItemPositionID = inPositionID;
+		well._StateDetails = new List<ItemStateDetail> { new ItemStateDetail { _CriteriaReplenishable = new ItemStateCriteriaReplenishable
+		{
+			ApplyRank = true,
+			ReplenishableRates = new List<ReplenishableRate> { new ReplenishableRate { Rank = 1, Rate = 5, MaxUses = 3 }, new ReplenishableRate { Rank = 2, Rate = 5, MaxUses = 5 } },
+		} } };
+		well._Stages = new[] { new FarmItemStage { _UserItemState = new UserItemState { CommonInventoryID = 100 + inPositionID }, _SpeedUpCost = 5 } };
+		well._MenuItems = new[] { "Refill", "Pack Away", "Destroy" };
+		well._ContextData = new[] { Context("Refill"), Context("Pack Away"), Context("Destroy"), Context("Status") };
+	}
+
+	static ContextData Context(string inName) { return new ContextData { _Name = inName, _DisplayName = new LocaleString(inName) }; }
+
+	/// <summary>
+	/// The farm player's account on the game server stand-in, set up on the first visit: farm rank 2,
+	/// 20 gems, the store and plant tutorials played, and two wells placed, one full.
+	/// </summary>
+	static void SeedFarmAccount()
+	{
+		if (GameServer.GetPosition(1) != null)
+			return;
+		GameServer.SetRank((int)RankingType.FARM, 2);
+		GameServer.AddGems(20);
+		GameServer.SetTutorialComplete("FarmStoreTutorial", true);
+		GameServer.SetTutorialComplete("FarmPlantTutorial", true);
+		GameServer.AddStoreItem(7001, new GameServer.StoreItem { SpeedUpCost = 5, MaxUses = 5 });
+		GameServer.AddPosition(new GameServer.ItemPosition { ID = 1, ItemID = 7001, Room = "Farm", Uses = 1, LastModified = GameServer.Now.AddSeconds(-12) });
+		GameServer.AddPosition(new GameServer.ItemPosition { ID = 2, ItemID = 7001, Room = "Farm", Uses = 5, LastModified = GameServer.Now });
 	}
 }

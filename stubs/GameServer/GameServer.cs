@@ -9,11 +9,32 @@ public static class GameServer
 	static readonly Dictionary<int, Dictionary<string, string>> mPairData = new Dictionary<int, Dictionary<string, string>>();
 	static readonly Dictionary<int, int> mInventory = new Dictionary<int, int>();
 	static readonly HashSet<int> mParentItems = new HashSet<int>();
+	static readonly Dictionary<int, ItemPosition> mPositions = new Dictionary<int, ItemPosition>();
+	static readonly Dictionary<int, StoreItem> mStoreItems = new Dictionary<int, StoreItem>();
+	static readonly Dictionary<int, int> mRanks = new Dictionary<int, int>();
+	static readonly HashSet<string> mTutorials = new HashSet<string>();
 	static readonly List<Action> mAnswers = new List<Action>();
 	static Connection mConnection;
 	static bool mIsMember;
 	static int mGems;
 	static int mCoins;
+
+	/// <summary>An item placed in one of the player's rooms.</summary>
+	public class ItemPosition
+	{
+		public int ID;
+		public int ItemID;
+		public string Room;
+		public int? Uses;
+		public DateTime LastModified;
+	}
+
+	/// <summary>An item the store sells: what a speed-up costs in gems and how many uses it holds at most.</summary>
+	public class StoreItem
+	{
+		public int SpeedUpCost;
+		public int MaxUses;
+	}
 
 	/// <summary>Delivers the answers to requests sent in one frame on a later frame, as the network would.</summary>
 	class Connection : MonoBehaviour
@@ -40,6 +61,10 @@ public static class GameServer
 	public static void Reset()
 	{
 		mAnswers.Clear();
+		mPositions.Clear();
+		mStoreItems.Clear();
+		mRanks.Clear();
+		mTutorials.Clear();
 		mGems = mCoins = 0;
 		mPairData.Clear();
 		mInventory.Clear();
@@ -79,4 +104,43 @@ public static class GameServer
 	public static int Coins { get { return mCoins; } }
 
 	public static void AddGems(int inGems) { mGems += inGems; }
+
+	public static DateTime Now { get { return DateTime.UtcNow; } }
+
+	public static ItemPosition GetPosition(int inPositionID)
+	{
+		return mPositions.TryGetValue(inPositionID, out ItemPosition position) ? position : null;
+	}
+
+	public static void AddPosition(ItemPosition inPosition) { mPositions[inPosition.ID] = inPosition; }
+
+	public static void AddStoreItem(int inItemID, StoreItem inItem) { mStoreItems[inItemID] = inItem; }
+
+	/// <summary>
+	/// Fills a placed item to its most uses for the speed-up cost in gems: "Success", or
+	/// "InvalidItem" for an item or place it does not know, or "InsufficientCash".
+	/// </summary>
+	public static string SpeedUpItem(int inItemID, int inPositionID, out int outUses)
+	{
+		outUses = 0;
+		ItemPosition position = GetPosition(inPositionID);
+		if (!mStoreItems.TryGetValue(inItemID, out StoreItem item) || position == null || position.ItemID != inItemID) return "InvalidItem";
+		if (mGems < item.SpeedUpCost) return "InsufficientCash";
+		mGems -= item.SpeedUpCost;
+		position.Uses = outUses = item.MaxUses;
+		position.LastModified = Now;
+		return "Success";
+	}
+
+	public static int GetRank(int inRankType) { return mRanks.TryGetValue(inRankType, out int rank) ? rank : 1; }
+
+	public static void SetRank(int inRankType, int inRank) { mRanks[inRankType] = inRank; }
+
+	public static bool IsTutorialComplete(string inKey) { return mTutorials.Contains(inKey); }
+
+	public static void SetTutorialComplete(string inKey, bool inComplete)
+	{
+		if (inComplete) mTutorials.Add(inKey);
+		else mTutorials.Remove(inKey);
+	}
 }

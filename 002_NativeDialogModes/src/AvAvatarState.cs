@@ -1,0 +1,5 @@
+public enum AvAvatarState
+{
+	NONE,
+	IDLE,
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ItemStateDetail
+{
+	public ItemStateCriteriaReplenishable _CriteriaReplenishable;
+}

@@ -1,0 +1,4 @@
+public enum RankingType
+{
+	FARM = 9,
+}

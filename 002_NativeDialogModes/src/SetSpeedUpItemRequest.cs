@@ -1,0 +1,7 @@
+public class SetSpeedUpItemRequest
+{
+	public int CommonInventoryID;
+	public int ItemID;
+	public int StoreID;
+	public int UserItemPositionID;
+}

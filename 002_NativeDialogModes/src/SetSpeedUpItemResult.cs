@@ -1,0 +1,6 @@
+public class SetSpeedUpItemResult
+{
+	public bool Success;
+	public SetSpeedUpItemStatus Status;
+	public int Amount;
+}

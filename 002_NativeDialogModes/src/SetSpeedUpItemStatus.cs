@@ -1,0 +1,6 @@
+public enum SetSpeedUpItemStatus
+{
+	Success,
+	InsufficientCash,
+	InvalidItem,
+}

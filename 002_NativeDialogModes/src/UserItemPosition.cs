@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Where an item stands in a room, with its uses left and when it last changed.
+/// </summary>
+public class UserItemPosition
+{
+	public int? UserItemPositionID;
+	public int? Uses;
+	public DateTime InvLastModifiedDate;
+}

@@ -1,0 +1,7 @@
+public class UserItemPositionList
+{
+	public static UserItemPositionListData GetInstance(string inRoomID)
+	{
+		return new UserItemPositionListData(inRoomID);
+	}
+}

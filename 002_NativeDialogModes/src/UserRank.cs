@@ -1,0 +1,4 @@
+public class UserRank
+{
+	public int RankID;
+}

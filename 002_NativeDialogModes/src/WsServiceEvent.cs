@@ -1,0 +1,5 @@
+public enum WsServiceEvent
+{
+	COMPLETE,
+	ERROR,
+}

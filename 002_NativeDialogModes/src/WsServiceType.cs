@@ -1,0 +1,4 @@
+public enum WsServiceType
+{
+	SET_SPEED_UP_ITEM,
+}
