@@ -10,6 +10,7 @@ public class KAUI : KAMonoBase
 
 	static KAUI mExclusiveUI = null;
 
+	KAUIState mState = KAUIState.INTERACT;
 	int mPriority;
 	Color mMaskColor;
 
@@ -30,6 +31,27 @@ public class KAUI : KAMonoBase
 	{
 		mMaskColor = inMaskColor;
 		SetExclusive(this);
+	}
+
+	protected virtual void Start()
+	{
+	}
+
+	protected virtual void Update()
+	{
+	}
+
+	/// <summary>
+	/// The screen takes clicks only while it is in the INTERACT state.
+	/// </summary>
+	public void SetState(KAUIState inState)
+	{
+		mState = inState;
+	}
+
+	public KAUIState GetState()
+	{
+		return mState;
 	}
 
 	public void SetPriority(int inPriority)
@@ -59,5 +81,45 @@ public class KAUI : KAMonoBase
 
 	public virtual void OnClick(KAWidget inWidget)
 	{
+	}
+
+	public virtual void OnPress(KAWidget inWidget, bool inIsPressed)
+	{
+	}
+
+	public virtual void OnDrag(KAWidget inWidget, Vector2 inDelta)
+	{
+	}
+
+	public virtual void OnDrop(KAWidget inDroppedWidget, KAWidget inTargetWidget)
+	{
+	}
+
+	/// <summary>
+	/// A copy of the widget beside it.
+	/// </summary>
+	public KAWidget DuplicateWidget(KAWidget inWidget)
+	{
+		KAWidget copy = Instantiate(inWidget);
+		copy.transform.parent = inWidget.transform.parent;
+		return copy;
+	}
+
+	/// <summary>
+	/// Makes the widget one of this screen's, if it is not in it already.
+	/// </summary>
+	public void AddWidget(KAWidget inWidget)
+	{
+		for (Transform t = inWidget.transform; t != null; t = t.parent)
+		{
+			if (t == transform)
+				return;
+		}
+		inWidget.transform.parent = transform;
+	}
+
+	public void RemoveWidget(KAWidget inWidget)
+	{
+		Destroy(inWidget.gameObject);
 	}
 }

@@ -10,6 +10,11 @@ public class KAUICursorManager
 		get { return mCursorName; }
 	}
 
+	public static void SetCursor(string inCursorName)
+	{
+		mCursorName = inCursorName;
+	}
+
 	public static void SetDefaultCursor(string inCursorName, bool inShow)
 	{
 		mCursorName = inCursorName;

@@ -8,6 +8,10 @@ public class LocaleString
 {
 	public string _Text;
 
+	public LocaleString()
+	{
+	}
+
 	public LocaleString(string inText)
 	{
 		_Text = inText;

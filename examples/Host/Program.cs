@@ -39,6 +39,18 @@ public static class Program
 			case "press":
 				if (!Ui.Press(words[1])) Console.WriteLine("No widget " + words[1] + " to press.");
 				break;
+			case "hold":
+				if (!Ui.Hold(words[1], int.Parse(words[2])))
+				{
+					Console.WriteLine("No widget " + words[1] + " to hold.");
+					break;
+				}
+				Print();
+				Ui.Release(words[1]);
+				continue;
+			case "drag":
+				if (!Ui.Drag(words[1], words[2])) Console.WriteLine("No widget " + words[1] + " to drag onto " + words[2] + ".");
+				break;
 			case "scene":
 				EngineHost.LoadScene(words[1]);
 				EngineHost.Frame();
@@ -70,6 +82,11 @@ public static class Program
 		}
 		Console.WriteLine("-- widgets");
 		foreach (KAWidget widget in Ui.Shown())
-			Console.WriteLine("  " + widget.name + " \"" + widget._Text + "\"" + (widget._ProgressLevel > 0 ? string.Format(CultureInfo.InvariantCulture, " {0:F2}", widget._ProgressLevel) : ""));
+		{
+			UILabel label = widget.GetComponent<UILabel>();
+			Vector2 point = Ui.ScreenPoint(widget);
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at {1:F0} {2:F0} \"{3}\"{4}{5}", widget.name, point.x, point.y, widget._Text,
+				label != null && label.text != "" ? " \"" + label.text + "\"" : "", widget._ProgressLevel > 0 ? string.Format(CultureInfo.InvariantCulture, " {0:F2}", widget._ProgressLevel) : ""));
+		}
 	}
 }

@@ -11,6 +11,7 @@ public static class Scenes
 		EngineHost.RegisterScene("Puzzle", Puzzle);
 		EngineHost.RegisterScene("Swim", Swim);
 		EngineHost.RegisterScene("Farm", Farm);
+		EngineHost.RegisterScene("TalentTree", TalentTree);
 	}
 
 	/// <summary>A camera looking down on a 10 by 10 grid, with two units a side, obstacles and rough ground.</summary>
@@ -217,5 +218,29 @@ public static class Scenes
 		GameServer.AddStoreItem(7001, new GameServer.StoreItem { SpeedUpCost = 5, MaxUses = 5 });
 		GameServer.AddPosition(new GameServer.ItemPosition { ID = 1, ItemID = 7001, Room = "Farm", Uses = 1, LastModified = GameServer.Now.AddSeconds(-12) });
 		GameServer.AddPosition(new GameServer.ItemPosition { ID = 2, ItemID = 7001, Room = "Farm", Uses = 5, LastModified = GameServer.Now });
+	}
+
+	/// <summary>
+	/// The sanctuary with the player's teen dragon out and the journal, whose Talents button opens the
+	/// talent tree. The first visit sets up the pet on the game server stand-in.
+	/// </summary>
+	public static void TalentTree()
+	{
+		if (GameServer.GetPet(1) == null)
+		{
+			GameServer.SavePet(new GameServer.Pet { ID = 1, Name = "Ember", PetTypeID = 1, Stage = (int)RaisedPetStage.TEEN });
+			GameServer.CurrentPetID = 1;
+		}
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 2, -6);
+		camera.AddComponent<Camera>();
+
+		GameObject dragon = Box("Ember", new Vector3(1, 1, 2), new Vector3(0, 0.5f, 0), Color.red);
+		foreach (string skill in new[] { "Fire Blast", "Inferno", "Second Wind", "Swift" })
+			new GameObject(skill).transform.parent = dragon.transform;
+		SanctuaryManager sanctuary = new GameObject("PfSanctuaryManager").AddComponent<SanctuaryManager>();
+		sanctuary._CurPetInstance = dragon.AddComponent<SanctuaryPet>();
+		Object.Instantiate(Resources.Load("PfUiJournal")).name = "PfUiJournal";
 	}
 }

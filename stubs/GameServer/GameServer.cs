@@ -13,6 +13,8 @@ public static class GameServer
 	static readonly Dictionary<int, StoreItem> mStoreItems = new Dictionary<int, StoreItem>();
 	static readonly Dictionary<int, int> mRanks = new Dictionary<int, int>();
 	static readonly HashSet<string> mTutorials = new HashSet<string>();
+	static readonly Dictionary<int, Pet> mPets = new Dictionary<int, Pet>();
+	static int mCurrentPetID;
 	static readonly List<Action> mAnswers = new List<Action>();
 	static Connection mConnection;
 	static bool mIsMember;
@@ -34,6 +36,17 @@ public static class GameServer
 	{
 		public int SpeedUpCost;
 		public int MaxUses;
+	}
+
+	/// <summary>A pet the player raises: its stage, skill levels by name and equipped skills' slots by name.</summary>
+	public class Pet
+	{
+		public int ID;
+		public string Name;
+		public int PetTypeID;
+		public int Stage;
+		public Dictionary<string, float> Skills = new Dictionary<string, float>();
+		public Dictionary<string, int> EquippedSkills = new Dictionary<string, int>();
 	}
 
 	/// <summary>Delivers the answers to requests sent in one frame on a later frame, as the network would.</summary>
@@ -65,6 +78,8 @@ public static class GameServer
 		mStoreItems.Clear();
 		mRanks.Clear();
 		mTutorials.Clear();
+		mPets.Clear();
+		mCurrentPetID = 0;
 		mGems = mCoins = 0;
 		mPairData.Clear();
 		mInventory.Clear();
@@ -143,4 +158,16 @@ public static class GameServer
 		if (inComplete) mTutorials.Add(inKey);
 		else mTutorials.Remove(inKey);
 	}
+
+	/// <summary>The pet the player has out, or 0 for none.</summary>
+	public static int CurrentPetID { get { return mCurrentPetID; } set { mCurrentPetID = value; } }
+
+	/// <summary>A copy of the pet saved under that id, or null.</summary>
+	public static Pet GetPet(int inPetID)
+	{
+		if (!mPets.TryGetValue(inPetID, out Pet pet)) return null;
+		return new Pet { ID = pet.ID, Name = pet.Name, PetTypeID = pet.PetTypeID, Stage = pet.Stage, Skills = new Dictionary<string, float>(pet.Skills), EquippedSkills = new Dictionary<string, int>(pet.EquippedSkills) };
+	}
+
+	public static void SavePet(Pet inPet) { mPets[inPet.ID] = inPet; }
 }

@@ -143,11 +143,17 @@ namespace UnityEngine
 		/// <summary>A left click at a GUI point (y grows downward): pressed for one frame, released the next.</summary>
 		public static void Click(float inX, float inY)
 		{
+			SetMouse(inX, inY, true);
+			Frame();
+			SetMouse(inX, inY, false);
+			Frame();
+		}
+
+		/// <summary>Puts the mouse at a GUI point (y grows downward), with the left button held or not, for the next frames.</summary>
+		public static void SetMouse(float inX, float inY, bool inHeld)
+		{
 			Input.sMousePosition = new Vector3(inX, Screen.height - inY, 0);
-			Input.sMouseHeld[0] = true;
-			Frame();
-			Input.sMouseHeld[0] = false;
-			Frame();
+			Input.sMouseHeld[0] = inHeld;
 		}
 
 		public static void HoldKey(KeyCode inKey, int inFrames)

@@ -45,7 +45,11 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode inKey) { return sHeld.Contains(inKey); }
 
+		public static bool GetMouseButton(int inButton) { return sMouseHeld[inButton]; }
+
 		public static bool GetMouseButtonDown(int inButton) { return sMouseDown[inButton]; }
+
+		public static bool GetMouseButtonUp(int inButton) { return sMouseUp[inButton]; }
 
 		public static Vector3 mousePosition { get { return sMousePosition; } }
 

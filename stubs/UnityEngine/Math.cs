@@ -56,6 +56,7 @@ namespace UnityEngine
 
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 
+		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
@@ -85,6 +86,30 @@ namespace UnityEngine
 			double half = inDegrees * Math.PI / 360;
 			float s = (float)Math.Sin(half);
 			return new Quaternion(inX * s, inY * s, inZ * s, (float)Math.Cos(half));
+		}
+
+		/// <summary>The rotation whose forward axis points along inForward, with its up axis toward inUp.</summary>
+		public static Quaternion LookRotation(Vector3 inForward, Vector3 inUp)
+		{
+			Vector3 f = inForward.normalized, r = Vector3.Cross(inUp, f).normalized, u = Vector3.Cross(f, r);
+			float trace = r.x + u.y + f.z;
+			if (trace > 0)
+			{
+				float s = (float)Math.Sqrt(trace + 1) * 2;
+				return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, s / 4);
+			}
+			if (r.x > u.y && r.x > f.z)
+			{
+				float s = (float)Math.Sqrt(1 + r.x - u.y - f.z) * 2;
+				return new Quaternion(s / 4, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
+			}
+			if (u.y > f.z)
+			{
+				float s = (float)Math.Sqrt(1 + u.y - r.x - f.z) * 2;
+				return new Quaternion((u.x + r.y) / s, s / 4, (f.y + u.z) / s, (f.x - r.z) / s);
+			}
+			float t = (float)Math.Sqrt(1 + f.z - r.x - u.y) * 2;
+			return new Quaternion((f.x + r.z) / t, (f.y + u.z) / t, t / 4, (r.y - u.x) / t);
 		}
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }

@@ -63,6 +63,7 @@ namespace UnityEngine
 		readonly Transform mTransform;
 
 		public string tag = "Untagged";
+		public int layer;
 
 		public GameObject() : this("New Game Object") {}
 
@@ -76,6 +77,8 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return mTransform; } }
+
+		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public bool activeSelf { get { return mActive; } }
 
@@ -275,6 +278,11 @@ namespace UnityEngine
 		{
 			position += inRelativeTo == Space.World ? inTranslation : rotation * inTranslation;
 		}
+
+		public Transform FindChild(string inName) { return mChildren.FirstOrDefault(c => c.name == inName); }
+
+		/// <summary>Turns the forward axis toward the point, keeping the up axis as near inUp as it can.</summary>
+		public void LookAt(Vector3 inTarget, Vector3 inUp) { rotation = Quaternion.LookRotation(inTarget - position, inUp); }
 
 		public IEnumerator GetEnumerator() { return mChildren.ToList().GetEnumerator(); }
 	}

@@ -52,9 +52,42 @@ namespace UnityEngine
 		public string text = string.Empty;
 	}
 
+	public class Texture : Object
+	{
+		public int width, height;
+	}
+
+	public enum TextureFormat { ARGB32 = 5 }
+
+	/// <summary>A picture; nothing is drawn into it, so it stays blank.</summary>
+	public class Texture2D : Texture
+	{
+		public Texture2D(int inWidth, int inHeight, TextureFormat inFormat, bool inMipmap) { width = inWidth; height = inHeight; }
+
+		public void ReadPixels(Rect inSource, int inDestX, int inDestY) {}
+
+		public void Apply() {}
+	}
+
+	public class RenderTexture : Texture
+	{
+		public RenderTexture(int inWidth, int inHeight, int inDepth) { width = inWidth; height = inHeight; }
+	}
+
+	public static class LayerMask
+	{
+		static readonly string[] sLayers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Avatar" };
+
+		public static int NameToLayer(string inLayerName) { return Array.IndexOf(sLayers, inLayerName); }
+	}
+
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
+		public RenderTexture targetTexture;
+
+		/// <summary>Draws nothing: rendering is not part of this stand-in.</summary>
+		public void Render() {}
 
 		public static Camera main
 		{

@@ -27,11 +27,8 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map.ToList())
 				if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map, 0);
-			if (inPosition.HasValue)
-			{
-				copy.transform.position = inPosition.Value;
-				copy.transform.rotation = inRotation;
-			}
+			copy.transform.position = inPosition ?? source.transform.position;
+			copy.transform.rotation = inPosition.HasValue ? inRotation : source.transform.rotation;
 			EngineHost.sHoldAwake--;
 			EngineHost.AwakeAll(copy);
 			return map[inOriginal];
@@ -41,6 +38,7 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(inSource.name);
 			copy.tag = inSource.tag;
+			copy.layer = inSource.layer;
 			copy.mActive = inSource.mActive;
 			inMap[inSource] = copy;
 			inMap[inSource.transform] = copy.transform;

@@ -10,7 +10,7 @@ using Xunit;
 /// <summary>Loads a scene the way the example host does, with a change before it starts, and plays it.</summary>
 public static class Scene
 {
-	static readonly Dictionary<string, Action> sBuilders = new Dictionary<string, Action> { { "Battle", Scenes.Battle }, { "Puzzle", Scenes.Puzzle }, { "Farm", Scenes.Farm } };
+	static readonly Dictionary<string, Action> sBuilders = new Dictionary<string, Action> { { "Battle", Scenes.Battle }, { "Puzzle", Scenes.Puzzle }, { "Farm", Scenes.Farm }, { "TalentTree", Scenes.TalentTree } };
 
 	/// <summary>A new run with fresh saved data and server account, entered from another scene when one is named.</summary>
 	public static void Load(string inName, Action inChange = null, string inFrom = null)

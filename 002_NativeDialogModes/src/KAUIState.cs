@@ -1,0 +1,5 @@
+public enum KAUIState
+{
+	INTERACT,
+	WAIT_LOAD,
+}

@@ -1,0 +1,7 @@
+public enum RaisedPetStage
+{
+	BABY,
+	CHILD,
+	TEEN,
+	ADULT,
+}

@@ -1,0 +1,5 @@
+public class SanctuaryPetTypeInfo
+{
+	public int _TypeID;
+	public string _Name;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The journal's customization page.
+/// </summary>
+public class UiJournalCustomization : KAUI
+{
+}
