@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The talent tree's active skill slots. A skill entering or leaving a slot is equipped or unequipped
-/// on the tree; a skill dragged out of a slot follows the cursor.
+/// The talent tree's active skill slots, each showing the name of its skill. A skill entering or
+/// leaving a slot is equipped or unequipped on the tree; a skill dragged out of a slot follows the
+/// cursor.
 /// </summary>
 public class TalentTreeSlotsManager : KAMonoBase
 {
@@ -75,7 +76,7 @@ public class TalentTreeSlotsManager : KAMonoBase
 			RemoveItem(slot);
 
 		slot.pItem = inItem;
-		slot.pSlotWidget.SetText(inItem._Text);
+		slot.pSlotWidget.SetText(((UiTalentTree.DragonSkillUserData)inItem.GetUserData()).pData._Skill._Name);
 		mUI.EquipSkillItem(inItem, inSlotID);
 	}
 

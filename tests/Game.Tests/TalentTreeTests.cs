@@ -46,7 +46,7 @@ public class TalentTreeTests
 		Assert.Equal(7, Ui.Shown().Count(w => w.name.StartsWith("SkillSlot_")));
 		Assert.Equal(new Vector3(-70, 30, 0), Widget("SkillSlot_0").GetPosition());
 		Assert.Equal("Fire Blast 1", Text("SkillSlot_0"));
-		Assert.Equal("Fire Blast 1", Text("ActiveSkillSlot1"));
+		Assert.Equal("Fire Blast", Text("ActiveSkillSlot1"));
 		Assert.Equal("Available Points: 99", Text("TxtPointsAvialable"));
 		Assert.Equal("Ember", Text("TxtDragonName"));
 		Assert.Equal("Level : 30", Text("TxtDragonLevel"));
@@ -76,7 +76,7 @@ public class TalentTreeTests
 		Ui.Press("SkillSlot_2");
 		Assert.Equal("Inferno", Text("SkillSlot_2"));
 		Ui.Press("SkillSlot_5");
-		Assert.Equal("Swift 1", Text("ActiveSkillSlot2"));
+		Assert.Equal("Swift", Text("ActiveSkillSlot2"));
 
 		Ui.Hold("SkillSlot_5", 10);
 		Assert.False(Widget("SkillItemInfo").gameObject.activeSelf);
@@ -92,12 +92,12 @@ public class TalentTreeTests
 	{
 		Open(p => p.Skills["Swift"] = 3);
 		Assert.True(Ui.Drag("SkillSlot_5", "ActiveSkillSlot3"));
-		Assert.Equal("Swift 3", Text("ActiveSkillSlot3"));
+		Assert.Equal("Swift", Text("ActiveSkillSlot3"));
 		Assert.True(Ui.Drag("ActiveSkillSlot3", "ActiveSkillSlot2"));
 		Assert.Equal("", Text("ActiveSkillSlot3"));
-		Assert.Equal("Swift 3", Text("ActiveSkillSlot2"));
+		Assert.Equal("Swift", Text("ActiveSkillSlot2"));
 		Assert.True(Ui.Drag("ActiveSkillSlot2", "ActiveSkillSlot2"));
-		Assert.Equal("Swift 3", Text("ActiveSkillSlot2"));
+		Assert.Equal("Swift", Text("ActiveSkillSlot2"));
 		Assert.Null(GameObject.Find("SkillSlot_5_Cursor"));
 		Ui.Press("BtnClose");
 		Assert.Equal(2, GameServer.GetPet(1).EquippedSkills["Swift"]);
@@ -115,7 +115,7 @@ public class TalentTreeTests
 		Assert.Equal("Fire Blast 1", Text("SkillSlot_0"));
 		Assert.Equal("Inferno", Text("SkillSlot_2"));
 		Assert.Equal("Available Points: 99", Text("TxtPointsAvialable"));
-		Assert.Equal("Fire Blast 1", Text("ActiveSkillSlot1"));
+		Assert.Equal("Fire Blast", Text("ActiveSkillSlot1"));
 		Assert.Equal("", Text("ActiveSkillSlot2"));
 	}
 
