@@ -9,6 +9,7 @@ public static class Program
 	public static void Main(string[] inArgs)
 	{
 		Scenes.Register();
+		if (Environment.GetEnvironmentVariable("PLAYER_DATA") != null) EngineHost.DataFolder = Environment.GetEnvironmentVariable("PLAYER_DATA");
 		EngineHost.LoadScene(inArgs.Length > 0 ? inArgs[0] : "Battle");
 		EngineHost.Frame();
 		Print();

@@ -21,6 +21,18 @@ public class BattleTests
 		return Manager();
 	}
 
+	/// <summary>A box over the one tile whose corner is at the point, with its obstacle or terrain info, taken onto the grid.</summary>
+	static void Place(GameManager inManager, Vector3 inCorner, float inHeight, Action<GameObject> inInfo)
+	{
+		GameObject o = new GameObject("Placed");
+		BoxCollider box = o.AddComponent<BoxCollider>();
+		box.size = new Vector3(2, inHeight, 1);
+		box.center = new Vector3(1, inHeight / 2, 0.5f);
+		o.transform.position = inCorner;
+		inInfo(o);
+		inManager.UpdateTiles(o.transform);
+	}
+
 	static Color ColorOf(UnitInfo inUnit) { return inUnit._Transform.GetComponent<MeshRenderer>().material.color; }
 
 	static void PlayUntil(string inText)
@@ -153,13 +165,7 @@ public class BattleTests
 	public void PathCostAddsTerrainWhenMovingButNotForAttackRange()
 	{
 		GameManager manager = Open(10);
-		GameObject ground = new GameObject("Mud");
-		BoxCollider box = ground.AddComponent<BoxCollider>();
-		box.size = new Vector3(2, 0.2f, 1);
-		box.center = new Vector3(1, 0.1f, 0.5f);
-		ground.AddComponent<TerrainInfo>()._MovementCost = 2;
-		ground.transform.position = new Vector3(2, 0, 0);
-		manager.UpdateTiles(ground.transform);
+		Place(manager, new Vector3(2, 0, 0), 0.2f, o => o.AddComponent<TerrainInfo>()._MovementCost = 2);
 		GridTile from = manager.GetGridTileFromID(0), to = manager.GetGridTileFromID(20);
 		List<GridTile> walk = manager.FindPath(from, to, false, true);
 		Assert.Equal(3, walk.Last().G);
@@ -173,13 +179,7 @@ public class BattleTests
 		foreach (int height in new[] { 1, 3 })
 		{
 			GameManager manager = Open(3, m => m._UserUnits[0].GetComponent<UnitAttribute>()._Attribute._Height = height);
-			GameObject rock = new GameObject("Rock");
-			BoxCollider box = rock.AddComponent<BoxCollider>();
-			box.size = new Vector3(2, 2, 1);
-			box.center = new Vector3(1, 1, 0.5f);
-			rock.AddComponent<ObstacleInfo>()._Height = 2;
-			rock.transform.position = new Vector3(2, 0, 1);
-			manager.UpdateTiles(rock.transform);
+			Place(manager, new Vector3(2, 0, 1), 2, o => o.AddComponent<ObstacleInfo>()._Height = 2);
 			Scene.Click(manager._UsersUnitInfoList[0]._Transform.position);
 			Assert.Equal(height > 2, Scene.Shows(" Weapon Bow"));
 		}

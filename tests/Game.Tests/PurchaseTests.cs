@@ -20,6 +20,15 @@ public class PurchaseTests
 		return new GameObject("PfUiToolbar").AddComponent<Opener>();
 	}
 
+	/// <summary>A web build whose membership page has been opened and has answered that nothing was bought.</summary>
+	static Opener OpenMembershipPage()
+	{
+		Opener opener = Open(RuntimePlatform.WebGLPlayer);
+		PurchaseManager.PurchaseInit("member-1", IAPStoreCategory.MEMBERSHIP, opener.gameObject);
+		EngineHost.Frame();
+		return opener;
+	}
+
 	static void EndMembership(int inSubscriptionID) { GameObject.Find("PurchaseManager").SendMessage("EndMembershipPurchase", inSubscriptionID); }
 
 	[Fact]
@@ -70,10 +79,8 @@ public class PurchaseTests
 	[Fact]
 	public void ABoughtMembershipWaitsForTheAccountReloadThenCallsEachHandlerOnce()
 	{
-		Opener opener = Open(RuntimePlatform.WebGLPlayer);
+		Opener opener = OpenMembershipPage();
 		new GameObject("PfUiJoystick").AddComponent<UiJoystick>();
-		PurchaseManager.PurchaseInit("member-1", IAPStoreCategory.MEMBERSHIP, opener.gameObject);
-		EngineHost.Frame();
 		List<int> calls = new List<int>();
 		PurchaseManager.SetMembershipEventHandler(id => calls.Add(id));
 		PurchaseManager.SetMembershipEventHandler(id => calls.Add(id * 10));
@@ -99,9 +106,7 @@ public class PurchaseTests
 	[Fact]
 	public void MoneyIsRefreshedForAPositiveIdAndAnotherIdExitsAtOnce()
 	{
-		Opener opener = Open(RuntimePlatform.WebGLPlayer);
-		PurchaseManager.PurchaseInit("member-1", IAPStoreCategory.MEMBERSHIP, opener.gameObject);
-		EngineHost.Frame();
+		OpenMembershipPage();
 		int before = Money.pCashCurrency;
 		List<int> calls = new List<int>();
 		PurchaseManager.SetMembershipEventHandler(id => calls.Add(id));
@@ -118,9 +123,7 @@ public class PurchaseTests
 	[Fact]
 	public void InputIsReEnabledOnlyWhenThePurchaseDisabledIt()
 	{
-		Opener opener = Open(RuntimePlatform.WebGLPlayer);
-		PurchaseManager.PurchaseInit("member-1", IAPStoreCategory.MEMBERSHIP, opener.gameObject);
-		EngineHost.Frame();
+		Opener opener = OpenMembershipPage();
 		AvAvatar.EnableAllInputs(false);
 		EndMembership(1);
 		EngineHost.Frames(4);
