@@ -123,7 +123,10 @@ public class TalentTreeTests
 	public void ClosingSavesChangedLevelsAndSlotsAndNothingWhenNothingChanged()
 	{
 		Open();
+		Ui.Press("BtnClose");
+		Reopen("Available Points: 99", "Swift", "Fire Blast", "");
 		Ui.Press("SkillSlot_5");
+		string swift = Text("SkillSlot_5");
 		Ui.Press("BtnClose");
 		GameServer.Pet pet = GameServer.GetPet(1);
 		Assert.Equal(1, pet.Skills["Swift"]);
@@ -131,11 +134,21 @@ public class TalentTreeTests
 		Assert.Equal(2, pet.EquippedSkills["Swift"]);
 		Assert.True(GameObject.Find("Swift").activeSelf);
 
-		Ui.Press("BtnTalentTree");
-		EngineHost.Frame();
+		Reopen("Available Points: 98", swift, "Fire Blast", "Swift");
 		pet.Name = "Renamed";
 		GameServer.SavePet(pet);
 		Ui.Press("BtnClose");
 		Assert.Equal("Renamed", GameServer.GetPet(1).Name);
+	}
+
+	/// <summary>Opens the closed talent tree again and checks what it shows.</summary>
+	static void Reopen(string inPoints, string inSkill, string inSlot1, string inSlot2)
+	{
+		Ui.Press("BtnTalentTree");
+		EngineHost.Frame();
+		Assert.Equal(inPoints, Text("TxtPointsAvialable"));
+		Assert.Equal(inSkill, Text("SkillSlot_5"));
+		Assert.Equal(inSlot1, Text("ActiveSkillSlot1"));
+		Assert.Equal(inSlot2, Text("ActiveSkillSlot2"));
 	}
 }
