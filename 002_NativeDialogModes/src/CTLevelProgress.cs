@@ -182,17 +182,18 @@ public class CTLevelProgress : KAMonoBase
 
 	public static void Save(string inLevelNum, int numStarsCollected)
 	{
-		// Profile saves go through mPairData, which stays null until its load completes.
+		// Profile saves go through mPairData, which stays null until its load completes; until
+		// then nothing is written.
 		if (mSaveToPlayerProfile)
 		{
 			// Only a better star count is written; -1 as the default means any count of 0 or more
-			// beats a missing entry.
-			if (mInstance.mPairData.GetIntValue(mLevelKey + inLevelNum, -1) < numStarsCollected)
+			// beats a missing entry, in either store.
+			if (mInstance.mPairData != null && mInstance.mPairData.GetIntValue(mLevelKey + inLevelNum, -1) < numStarsCollected)
 			{
 				mInstance.mPairData.SetValueAndSave(mLevelKey + inLevelNum, numStarsCollected.ToString());
 			}
 		}
-		else if(PlayerPrefs.GetInt(mLevelKey + inLevelNum) < numStarsCollected)
+		else if(PlayerPrefs.GetInt(mLevelKey + inLevelNum, -1) < numStarsCollected)
 		{
 			PlayerPrefs.SetInt(mLevelKey + inLevelNum, numStarsCollected);
 			PlayerPrefs.Save();
@@ -206,7 +207,7 @@ public class CTLevelProgress : KAMonoBase
 	{
 		if (mSaveToPlayerProfile)
 		{
-			if (mInstance.mPairData.GetIntValue(mHighScoreKey + inLevelNum, -1) < highScore)
+			if (mInstance.mPairData != null && mInstance.mPairData.GetIntValue(mHighScoreKey + inLevelNum, -1) < highScore)
 			{
 				mInstance.mPairData.SetValueAndSave(mHighScoreKey + inLevelNum, highScore.ToString());
 			}
@@ -222,7 +223,8 @@ public class CTLevelProgress : KAMonoBase
 	{
 		if (mSaveToPlayerProfile)
 		{
-			mInstance.mPairData.SetValueAndSave(mLastLevelPlayedKey, inLevelNum.ToString()); 
+			if (mInstance.mPairData != null)
+				mInstance.mPairData.SetValueAndSave(mLastLevelPlayedKey, inLevelNum.ToString()); 
 		}
 		else 
 		{
@@ -258,8 +260,7 @@ public class CTLevelProgress : KAMonoBase
 	}
 	
 	/// <summary>
-	/// Returns -1 when not ready; the profile store also gives -1 for a missing level while
-	/// PlayerPrefs gives 0.
+	/// Returns -1 when not ready or for a missing level, in either store.
 	/// </summary>
 	public static int GetStarsCollected(int inLevelNum)
 	{
@@ -270,7 +271,7 @@ public class CTLevelProgress : KAMonoBase
 		if(mSaveToPlayerProfile)
 			return mInstance.mPairData.GetIntValue(mLevelKey + inLevelNum.ToString(), -1);
 		else
-			return PlayerPrefs.GetInt(mLevelKey + inLevelNum);
+			return PlayerPrefs.GetInt(mLevelKey + inLevelNum, -1);
 	}
 	
 	public static int GetLastLevelPlayed()
@@ -370,7 +371,7 @@ public class CTLevelProgress : KAMonoBase
 	{
 		int num = 0;
 
-		if(pCraftTraptionsData.LevelData != null)
+		if(pCraftTraptionsData != null && pCraftTraptionsData.LevelData != null)
 		{
 			num = pCraftTraptionsData.LevelData.Length;
 		}
@@ -413,8 +414,7 @@ public class CTLevelProgress : KAMonoBase
 	}
 
 	/// <summary>
-	/// Depends on the store: the profile gives -1 for an unplayed level 0, but PlayerPrefs gives 0,
-	/// which reads as played.
+	/// An unplayed level 0 gives -1 in either store.
 	/// </summary>
 	public bool HasPlayedTutorial()
 	{

@@ -32,11 +32,11 @@ public class CamMove : MonoBehaviour
 
     if(Input.GetKey(KeyCode.A))
     {
-      transform.Translate(Vector3.left * Time.deltaTime * Zspeed, Space.World);
+      transform.Translate(Vector3.left * Time.deltaTime * Xspeed, Space.World);
     }
     else if(Input.GetKey(KeyCode.D))
     {
-      transform.Translate(-Vector3.left * Time.deltaTime * Zspeed, Space.World);
+      transform.Translate(-Vector3.left * Time.deltaTime * Xspeed, Space.World);
     }
 
     if(Input.GetAxis("Mouse ScrollWheel") > 0)

@@ -21,10 +21,10 @@ public class CraftTraptionsConsole : KAMonoBase
             // one argument.
             if(args[0].Equals("complete", System.StringComparison.OrdinalIgnoreCase))
             {//Format: ct complete 2 where 2 is the number of stars collected
-                if(args.Length == 2)
+                int stars;
+                if(args.Length == 2 && int.TryParse(args[1], out stars))
                 {
-                    // int.Parse throws on non-numeric input; the count is clamped to 0..3 stars.
-                    int stars = int.Parse(args[1]);
+                    // The count is clamped to 0..3 stars; a non-numeric count gets the usage line.
                     stars = Mathf.Clamp(stars, 0, 3);
                     for(int i=0; i<stars; ++i)
                     {

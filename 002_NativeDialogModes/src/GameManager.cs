@@ -580,7 +580,9 @@ public class GameManager : GridGenerator {
 							}
 						}
 
-					} else {
+					}
+					// Without a retreat route, the approach path is used.
+					if (!l_FoundMeleeTarget) {
 						l_PathCost = path [path.Count - 1].G;
 						// The target's own tile is dropped, so the enemy stops beside the target
 						// and does not try to enter its tile.
@@ -707,10 +709,14 @@ public class GameManager : GridGenerator {
 					}
 				}
 			}	
-			if (l_SelectedWeapon == null) {
+			if (l_SelectedWeapon == null && checkForCoolDown) {
 				//No Weapon of this find found available in this state.. Check for cool down ones!!
-				SetEnemyWeapon(false);
-				return ;
+				foreach (WeaponInfo wInfo in info.pAttribute._WeaponInfo ) {
+					if (wInfo._Priority > l_WeaponPriority) {
+						l_WeaponPriority = wInfo._Priority;
+						l_SelectedWeapon = wInfo;
+					}
+				}
 			}
 			info.pSelectedWeapon = l_SelectedWeapon;			
 		}
@@ -757,8 +763,8 @@ public class GameManager : GridGenerator {
 			GUI.Label (new Rect (0, 80, 300, 50), string.Empty);
 		}
 
-		// Ending the turn is blocked while a unit is moving along its path.
-		if (!mCanTraversePath && GUI.Button (new Rect (0, 100, 300, 20), "End Turn")) {
+		// Ending the turn is blocked while a unit is moving along its path and while the enemies act.
+		if (mTurnStatus == TurnStatus.User && !mCanTraversePath && GUI.Button (new Rect (0, 100, 300, 20), "End Turn")) {
 		   ToggleTurn ();
 		}
 

@@ -220,11 +220,11 @@ public class GridGenerator : KAMonoBase
 
     /// <summary>
     /// Marks reachable tiles by writing G on the shared tiles and returns those with 0 &lt; G &lt;=
-    /// maxMovCost. A budget of 0 returns null.
+    /// maxMovCost. A budget below one forward step returns null.
     /// </summary>
     public List<GridTile> GetAvailablePathTiles(GridTile startTile, float maxMovCost)
     {
-        if(maxMovCost == 0)
+        if(maxMovCost < _ForwardCost)
         {
             return null;
         }

@@ -457,9 +457,8 @@ public class UiTalentTree : KAUI, IJournal
 		AutoFillIteratively(targetSkillID, ref tempAutoFillPathList, ref tempAutoFillInvestCount);
 		for (int i = tempAutoFillPathList.Count - 1; i >= 0; i --)
 		{
-			// Each widget gets one InvestPoint call for every entry in the path, not for that
-			// skill's own level count. With a 3-skill path, each skill is invested 3 times.
-			for (int j = 0; j < tempAutoFillInvestCount.Count; j ++)
+			// Each widget gets one InvestPoint call for each level its skill still lacks.
+			for (int j = 0; j < tempAutoFillInvestCount[i]; j ++)
 			{
 				InvestPoint(tempAutoFillPathList[i], -1);
 			}
@@ -478,7 +477,7 @@ public class UiTalentTree : KAUI, IJournal
 		if (skillItem != null)
 		{
 			inTempAutoFillPathList.Add(skillItem);
-			inTempAutoFillInvestCount.Add(userData._Level);
+			inTempAutoFillInvestCount.Add(userData._Skill._SkillLevels.Length - userData._Level);
 
 			DragonSkill.SkillDependency[] dependencyArray = userData._Skill._Dependency._SkillDependencyArray;
 			foreach (DragonSkill.SkillDependency dependency in dependencyArray)
@@ -761,9 +760,9 @@ public class UiTalentTree : KAUI, IJournal
 		{
 			AddUserDragonSkill(inDragonSkillRef._SkillID, (int)skillData.Value);
 			curLevelData = inDragonSkillRef.GetLevelFromIdx((int)skillData.Value);
-			// Saved levels are taken off the available points using the level index as the cost,
-			// e.g. a saved level 2 takes 2 points.
-			AddAvailablePoints((int)skillData.Value * -1, inDragonSkillRef._Group);
+			// Saved levels take off the points they cost, the same sum a reset gives back, e.g. a
+			// saved level 2 takes 1 + 2 points.
+			AddAvailablePoints(GetInvestedPointRecursively(inDragonSkillRef._Name, (int)skillData.Value) * -1, inDragonSkillRef._Group);
 		}
 
 		//Get the customized position
@@ -800,8 +799,12 @@ public class UiTalentTree : KAUI, IJournal
 			skillItemWidget.pBackground.color = _TreeColors[(int ) inDragonSkillRef._Group];
 		}
 		
-		AddWidget(skillItemWidget);
-		mSkillItemDisplayWidgets.Add(skillItemWidget);
+		// A widget kept from an earlier opening is already listed.
+		if (!mSkillItemDisplayWidgets.Contains(skillItemWidget))
+		{
+			AddWidget(skillItemWidget);
+			mSkillItemDisplayWidgets.Add(skillItemWidget);
+		}
 		
 		//Set user data
 		DragonSkillUserData tempUD = new DragonSkillUserData(inDragonSkillRef, curLevelData != null ? curLevelData._ID : 0);
@@ -1059,7 +1062,11 @@ public class UiTalentTree : KAUI, IJournal
 		}
 
 		// Points are spent only when the next level is not held yet. Investing at the top level
-		// therefore costs nothing and just places the skill in a slot.
+		// therefore costs nothing and just places the skill in a slot. A level the balance cannot
+		// pay for is not granted.
+		if ((curSkillData == null || !IsInvested(curSkillData.pID, nextLevelData._ID)) && nextLevelData._Point > _AvailablePoints)
+			return;
+
 		if (curSkillData == null || !IsInvested(curSkillData.pID, nextLevelData._ID))
 		{
 			DragonSkill skillRef = DragonSkill.GetSkillByID(userData._Skill._SkillID);
@@ -1239,10 +1246,9 @@ public class UiTalentTree : KAUI, IJournal
 		{
 			float percent = (float) mTalentTreePoints.pCurrentScorePerGroupArray[i];
 			
-			if (percent > 0f)
+			if (percent >= 0f)
 			{
-				// A group total of 40 points fills the bar. Zero totals leave the bar as it was
-				// rather than clearing it.
+				// A group total of 40 points fills the bar, and a zero total empties it.
 				mSkillProgressBars[i].SetProgressLevel(percent / 40f);
 			}
 		}

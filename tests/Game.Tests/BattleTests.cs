@@ -115,6 +115,7 @@ public class BattleTests
 		int[] enemyTiles = manager._EnemyUnitInfoList.Select(e => e._UsedTile._GridTileIndex).ToArray();
 		Scene.Press("End Turn");
 		Assert.True(Scene.Shows("Current Turn is of Enemy"));
+		Assert.False(Scene.Shows("End Turn"));
 		PlayUntil("Current Turn is of User");
 		Assert.True(Scene.Shows("Total Turns Done 2"));
 		Assert.NotEqual(enemyTiles, manager._EnemyUnitInfoList.Select(e => e._UsedTile._GridTileIndex).ToArray());
@@ -208,6 +209,43 @@ public class BattleTests
 		Scene.Press("End Turn");
 		Assert.Equal("Sword", orc.pSelectedWeapon._WeaponName);
 		Assert.Equal("Bow", goblin.pSelectedWeapon._WeaponName);
+
+		manager = Open(10);
+		orc = manager._EnemyUnitInfoList[0];
+		goblin = manager._EnemyUnitInfoList[1];
+		orc.pAttribute._WeaponInfo.ForEach(w => { w._CoolDown = 2; w.pIsInCoolDown = true; });
+		goblin.pAttribute._WeaponInfo.First(w => w._WeaponName == "Bow").pIsInCoolDown = true;
+		manager._EnemyUnitInfoList.Add(new UnitInfo { _Transform = orc._Transform, _UsedTile = orc._UsedTile });
+		manager._EnemyUnitInfoList[2].Init(new Attribute { _MeshRenderer = orc.pAttribute._MeshRenderer, _WeaponInfo = new List<WeaponInfo>() }, 9);
+		Scene.Press("End Turn");
+		Assert.Equal("Bow", orc.pSelectedWeapon._WeaponName);
+		Assert.Equal("Sword", goblin.pSelectedWeapon._WeaponName);
+		Assert.Null(manager._EnemyUnitInfoList[2].pSelectedWeapon);
+	}
+
+	[Fact]
+	public void ARangedEnemyWithNoTileToRetreatToShootsFromWhereItStands()
+	{
+		GameManager manager = Open(2, m =>
+		{
+			m._HorizontalTiles = 1;
+			m._UserUnits.RemoveAt(1);
+			m._EnemyUnits.RemoveAt(1);
+		});
+		UnitInfo knight = manager._UsersUnitInfoList[0], orc = manager._EnemyUnitInfoList[0];
+		Scene.Press("End Turn");
+		PlayUntil("Current Turn is of User");
+		Assert.Equal(1, orc._UsedTile._GridTileIndex);
+		Assert.Equal(55, knight.pAttribute._Health);
+	}
+
+	[Fact]
+	public void AMoveBudgetBelowOneStepReachesNoTile()
+	{
+		GameManager manager = Open(3);
+		System.Threading.Tasks.Task<List<GridTile>> search = System.Threading.Tasks.Task.Run(() => manager.GetAvailablePathTiles(manager.GetGridTileFromID(4), 0.5f));
+		Assert.True(search.Wait(5000));
+		Assert.Null(search.Result);
 	}
 
 	[Fact]

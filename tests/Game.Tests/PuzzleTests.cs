@@ -83,6 +83,32 @@ public class PuzzleTests
 	}
 
 	[Fact]
+	public void ScoresSavedBeforeThePairDataHasLoadedAreSkippedWithoutAnError()
+	{
+		Scene.Load("Battle");
+		EngineHost.LoadScene("Puzzle");
+		CTLevelProgress.Save("1", 2);
+		CTLevelProgress.SaveHighScore("1", 500);
+		CTLevelProgress.SaveCurrentLevel(1);
+		EngineHost.Frame();
+		Assert.Empty(GameServer.GetPairData(3569));
+		EngineHost.Type("ct complete 1");
+		Assert.Equal("1", GameServer.GetPairData(3569)["CTLevel-2"]);
+	}
+
+	[Fact]
+	public void TheTutorialCountsAsPlayedOnceLevel0IsSavedInEitherStore()
+	{
+		foreach (string from in new[] { null, "Battle" })
+		{
+			Scene.Load("Puzzle", null, from);
+			Assert.False(CTLevelProgress.pInstance.HasPlayedTutorial());
+			CTLevelProgress.Save("0", 0);
+			Assert.True(CTLevelProgress.pInstance.HasPlayedTutorial());
+		}
+	}
+
+	[Fact]
 	public void ALevelsRequiredItemsAreCheckedAgainstTheInventory()
 	{
 		Scene.Load("Puzzle");

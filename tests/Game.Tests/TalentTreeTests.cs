@@ -56,7 +56,7 @@ public class TalentTreeTests
 		Open(p => { p.Stage = (int)RaisedPetStage.ADULT; p.Skills["Endurance"] = 2; });
 		Assert.Equal("Endurance 2", Text("SkillSlot_3"));
 		Assert.Equal("Fire Blast", Text("SkillSlot_0"));
-		Assert.Equal("Available Points: 98", Text("TxtPointsAvialable"));
+		Assert.Equal("Available Points: 97", Text("TxtPointsAvialable"));
 		Assert.False(Widget("LockedAdultsOnlyBackground").gameObject.activeSelf);
 	}
 
@@ -85,6 +85,13 @@ public class TalentTreeTests
 		Assert.Equal("Flies faster.", Widget("SkillItemInfo").FindChildItem("Description").GetComponent<UILabel>().text);
 		Ui.Release("SkillSlot_5");
 		Assert.False(Widget("SkillItemInfo").gameObject.activeSelf);
+
+		Open();
+		UiTalentTree tree = Scene.Find<UiTalentTree>("PfUiTalentTree(Clone)");
+		tree._AvailablePoints = 1;
+		Ui.Press("SkillSlot_0");
+		Assert.Equal("Fire Blast 1", Text("SkillSlot_0"));
+		Assert.Equal(1, tree._AvailablePoints);
 	}
 
 	[Fact]
@@ -109,8 +116,8 @@ public class TalentTreeTests
 		Open();
 		Ui.Press("BtnAutoFill");
 		Assert.Equal("Fire Blast 3", Text("SkillSlot_0"));
-		Assert.Equal("Inferno 2", Text("SkillSlot_2"));
-		Assert.Equal("Available Points: 91", Text("TxtPointsAvialable"));
+		Assert.Equal("Inferno 3", Text("SkillSlot_2"));
+		Assert.Equal("Available Points: 88", Text("TxtPointsAvialable"));
 		Ui.Press("BtnResetTree");
 		Assert.Equal("Fire Blast 1", Text("SkillSlot_0"));
 		Assert.Equal("Inferno", Text("SkillSlot_2"));
