@@ -1062,13 +1062,13 @@ public class UiTalentTree : KAUI, IJournal
 		}
 
 		// Points are spent only when the next level is not held yet. Investing at the top level
-		// therefore costs nothing and just places the skill in a slot. A level the balance cannot
-		// pay for is not granted.
-		if ((curSkillData == null || !IsInvested(curSkillData.pID, nextLevelData._ID)) && nextLevelData._Point > _AvailablePoints)
-			return;
-
+		// therefore costs nothing and just places the skill in a slot.
 		if (curSkillData == null || !IsInvested(curSkillData.pID, nextLevelData._ID))
 		{
+			// A level the balance cannot pay for is not granted.
+			if (nextLevelData._Point > _AvailablePoints)
+				return;
+
 			DragonSkill skillRef = DragonSkill.GetSkillByID(userData._Skill._SkillID);
 			AddAvailablePoints(nextLevelData._Point * -1, skillRef._Group);
 			AddUserDragonSkill(userData._Skill._SkillID, nextLevelData._ID);
