@@ -32,7 +32,7 @@ public class GameManager : GridGenerator {
 	int						 mUnitId = -1;
 	TurnStatus 				 mTurnStatus = TurnStatus.User;
 	UnitInfo				 mCurrentInfo;
-	GridTile 				 gTile = null;
+	GridTile 				 mNextTile = null;
 	List<UnitInfo> 			 mPendingMoveAction = new List<UnitInfo>();
 	List<UnitInfo> 			 mPendingAttackAction = new List<UnitInfo>();
 	int 					 mEnemiesKilled = 0;
@@ -59,7 +59,7 @@ public class GameManager : GridGenerator {
 		if (mTurnStatus == TurnStatus.User && _UsersUnitInfoList.Count > 0){
 			mCurrentInfo = _UsersUnitInfoList [0];
 			mCurrentInfo.SetColor ();
-			HiglightWalkableArea ();
+			HighlightWalkableArea ();
 		}
 	}
 
@@ -159,9 +159,7 @@ public class GameManager : GridGenerator {
 					float	       l_RangedPointToTarget = 0;
 
 					if (path != null ) {
-						if (path != null) {
-							l_RangedPointToTarget = path[path.Count-1].G;
-						}
+						l_RangedPointToTarget = path[path.Count-1].G;
 
 						if (l_RangedPointToTarget <= info._Range && IsTargetFreeFromObstacles(mCurrentInfo, eInfo)) {
 							info.pCanUse = true;
@@ -223,8 +221,7 @@ public class GameManager : GridGenerator {
 					// either unit is gone.
 					if (l_UnitInfo.pAttribute._ActionCount > 0 && !l_UnitInfo.pSelectedWeapon.pIsInCoolDown && l_UnitInfo._Transform != null && l_UnitInfo._AttackUnit._Transform != null) {
 						UpdateDamageInfo (l_UnitInfo, l_UnitInfo._AttackUnit);
-						Transform l_RefAttackIndicatorCombat = null;
-						l_RefAttackIndicatorCombat = Instantiate (_AttackDirection, l_UnitInfo._Transform.position, _AttackDirection.rotation) as Transform;
+						Transform l_RefAttackIndicatorCombat = Instantiate (_AttackDirection, l_UnitInfo._Transform.position, _AttackDirection.rotation) as Transform;
 						l_RefAttackIndicatorCombat.GetComponent<ShowAttackDirection> ().ShowAttack (l_UnitInfo._Transform.position, l_UnitInfo._AttackUnit._Transform.position,  l_UnitInfo.GetColor());
 						l_RefAttackIndicatorCombat = Instantiate (_DamageEffect, l_UnitInfo._AttackUnit._Transform.position, _DamageEffect.rotation) as Transform;
 						l_RefAttackIndicatorCombat.GetComponent<ShowDamage> ().ShowDamageEffect (l_UnitInfo.pSelectedWeapon._Damage);
@@ -293,8 +290,8 @@ public class GameManager : GridGenerator {
 										mCurrentInfo = info;
 										mCurrentInfo.SetColor ();	
 										UpdateWeaponStatus (mCurrentInfo, _EnemyUnitInfoList);
-										ResetHiglightedWalkableArea ();
-										HiglightWalkableArea ();
+										ResetHighlightedWalkableArea ();
+										HighlightWalkableArea ();
 										break;
 									}
 								}
@@ -306,8 +303,7 @@ public class GameManager : GridGenerator {
 								foreach (UnitInfo infoEnemy in _EnemyUnitInfoList) {
 									if (l_LinkAttribute._Attribute._UnitID == infoEnemy.pAttribute._UnitID && AttackUnit (mCurrentInfo, infoEnemy)) {
 										UpdateDamageInfo (mCurrentInfo, infoEnemy);
-										Transform l_RefAttackIndicatorPlayer = null;
-										l_RefAttackIndicatorPlayer = Instantiate (_AttackDirection, infoEnemy._Transform.position, _AttackDirection.rotation) as Transform;
+										Transform l_RefAttackIndicatorPlayer = Instantiate (_AttackDirection, infoEnemy._Transform.position, _AttackDirection.rotation) as Transform;
 										l_RefAttackIndicatorPlayer.GetComponent<ShowAttackDirection> ().ShowAttack (mCurrentInfo._Transform.position, infoEnemy._Transform.position, mCurrentInfo.GetColor());
 										l_RefAttackIndicatorPlayer = Instantiate (_DamageEffect, infoEnemy._Transform.position, _DamageEffect.rotation) as Transform;
 										l_RefAttackIndicatorPlayer.GetComponent<ShowDamage> ().ShowDamageEffect (mCurrentInfo.pSelectedWeapon._Damage);
@@ -342,7 +338,7 @@ public class GameManager : GridGenerator {
 					GridTile 		 l_GridTile = GetGridTilefromPoint(l_Hit.point);
 
 					if (l_GridTile != null) {
-						ResetHiglightedWalkableArea ();
+						ResetHighlightedWalkableArea ();
 
 						if (mCurrentInfo != null && mCurrentInfo.pAttribute._ActionCount > 0) {
 							mPath = FindPath (mCurrentInfo._UsedTile, l_GridTile, false, true);
@@ -370,10 +366,10 @@ public class GameManager : GridGenerator {
 			// Time is scaled by 3, so each step to the next tile completes in about a third of a
 			// second.
 			mTime += Time.deltaTime*3; //3 x real speed.
-			if (mCurrentInfo != null && gTile!= null) {
+			if (mCurrentInfo != null && mNextTile!= null) {
 				// Lerp runs from the current, already moved position, so the unit eases into the
 				// tile centre and is not moved at a constant speed.
-				mCurrentInfo._Transform.position = Vector3.Lerp (mCurrentInfo._Transform.position, new Vector3 (gTile._GridTileRect.center.x, mCurrentInfo._Transform.position.y, gTile._GridTileRect.center.y), mTime);
+				mCurrentInfo._Transform.position = Vector3.Lerp (mCurrentInfo._Transform.position, new Vector3 (mNextTile._GridTileRect.center.x, mCurrentInfo._Transform.position.y, mNextTile._GridTileRect.center.y), mTime);
 			}
 
 			if (mTime >= 1) {
@@ -382,9 +378,9 @@ public class GameManager : GridGenerator {
 
 				//New Tile
 				if (mPathIndex < mPath.Count) {
-					// gTile stays null during the first step, so index 0, which is the start tile,
-					// is never lerped to; movement begins at mPath[1].
-					gTile = mPath [mPathIndex];
+					// mNextTile stays null during the first step, so index 0, which is the start
+					// tile, is never lerped to; movement begins at mPath[1].
+					mNextTile = mPath [mPathIndex];
 				}
 
 				//Reset the current tile and assign to the final tile the avatar will be on.
@@ -393,14 +389,14 @@ public class GameManager : GridGenerator {
 						mCurrentInfo._UsedTile._IsFree = true;
 						// The unit's tile is looked up by index from the last visited tile, and
 						// only then marked occupied, after the old tile was freed.
-						mCurrentInfo._UsedTile = GetGridTileFromID (gTile._GridTileIndex);
+						mCurrentInfo._UsedTile = GetGridTileFromID (mNextTile._GridTileIndex);
 						mCurrentInfo._UsedTile._IsFree = false;
 					}
 					mPath.Clear ();
-					ResetHiglightedWalkableArea ();
-					HiglightWalkableArea ();
+					ResetHighlightedWalkableArea ();
+					HighlightWalkableArea ();
 					mCanTraversePath = false;
-					gTile = null;
+					mNextTile = null;
 					UpdateWeaponStatus(mCurrentInfo, _EnemyUnitInfoList);
 					if (!IsActionAvailable()) {
 						ToggleTurn();
@@ -410,13 +406,13 @@ public class GameManager : GridGenerator {
 		}	
 	}
 
-	void HiglightWalkableArea(){		
+	void HighlightWalkableArea(){		
 		if (mCurrentInfo == null || mCurrentInfo.pAttribute._Type == UnitType.Enemy) {
 			return;
 		}
 
 		// G values from this search are left on the tiles and drive the colouring below;
-		// ResetHiglightedWalkableArea zeroes them again.
+		// ResetHighlightedWalkableArea zeroes them again.
 		List<GridTile> l_WalkablePoints = GetAvailablePathTiles (mCurrentInfo._UsedTile, mCurrentInfo.pAttribute._ActionCount*_MaxMovementCost);
 
 		if (l_WalkablePoints == null) {
@@ -424,7 +420,7 @@ public class GameManager : GridGenerator {
 		}
 
 		foreach (GridTile tile in l_WalkablePoints) {
-			Material l_Material = tile._RefTileOnject.GetComponent<MeshRenderer> ().material;
+			Material l_Material = tile._RefTileObject.GetComponent<MeshRenderer> ().material;
 
 			// Tiles reachable with one action get the first colour; tiles that need more actions
 			// get the second.
@@ -437,9 +433,9 @@ public class GameManager : GridGenerator {
 	}
 
 
-	void ResetHiglightedWalkableArea(){
+	void ResetHighlightedWalkableArea(){
 		foreach (GridTile tile in pAllGridTiles) {
-			Material l_Material = tile._RefTileOnject.GetComponent<MeshRenderer> ().material;
+			Material l_Material = tile._RefTileObject.GetComponent<MeshRenderer> ().material;
 			// G is also reset to zero here, so this must run before any search that reads G from a
 			// clean grid.
 			tile.G 		 	    = 0;
@@ -541,12 +537,12 @@ public class GameManager : GridGenerator {
 		mPendingMoveAction.Clear ();
 
 		foreach (UnitInfo info in _EnemyUnitInfoList) {
-			bool  l_FoundMeleeTarget = false;
+			bool  l_FoundRetreatPath = false;
 
 			float l_PathCost		 = 0;
 
 			if (info.pAttribute._ActionCount > 0 ) {
-				float l_PathCost_c = float.MaxValue;
+				float l_ClosestPathCost = float.MaxValue;
 				UnitInfo attackTarget = null;
 				List<GridTile> path              		 = null;
 				foreach (UnitInfo l_UserInfo in _UsersUnitInfoList) {
@@ -558,9 +554,9 @@ public class GameManager : GridGenerator {
 						// Only user units within the enemy's alert radius, counted as path cost,
 						// are considered, and the cheapest one to reach is chosen.
 						if (l_TargetPathCost <= info.pAttribute._AlertRadius) {
-							if (l_TargetPathCost < l_PathCost_c ){
+							if (l_TargetPathCost < l_ClosestPathCost ){
 								attackTarget     = l_UserInfo;
-								l_PathCost_c     = l_TargetPathCost;
+								l_ClosestPathCost = l_TargetPathCost;
 								path             = l_FastestPath;
 							}
 						}
@@ -570,19 +566,19 @@ public class GameManager : GridGenerator {
 				if (attackTarget != null && attackTarget._UsedTile != null) {
 					// A ranged enemy already within retreat range and in sight of its target moves
 					// to the farthest tile that still keeps the target within weapon range.
-					if (info.pSelectedWeapon !=null && info.pSelectedWeapon._Range > 0 && l_PathCost_c<= info.pSelectedWeapon._RetreatRange  && IsTargetFreeFromObstacles(info, attackTarget)) {		
-						GridTile l_RetreatTile  = GetFartherstTile (info._UsedTile, attackTarget._UsedTile, info.pSelectedWeapon._Range); 
+					if (info.pSelectedWeapon !=null && info.pSelectedWeapon._Range > 0 && l_ClosestPathCost<= info.pSelectedWeapon._RetreatRange  && IsTargetFreeFromObstacles(info, attackTarget)) {		
+						GridTile l_RetreatTile  = GetFarthestTile (info._UsedTile, attackTarget._UsedTile, info.pSelectedWeapon._Range); 
 						if (l_RetreatTile != null) {
 							List<GridTile>  l_FastestPath        = FindPath (info._UsedTile, l_RetreatTile, false, false);
 							if (l_FastestPath != null) {
 								path = l_FastestPath;
-								l_FoundMeleeTarget = true;
+								l_FoundRetreatPath = true;
 							}
 						}
 
 					}
 					// Without a retreat route, the approach path is used.
-					if (!l_FoundMeleeTarget) {
+					if (!l_FoundRetreatPath) {
 						l_PathCost = path [path.Count - 1].G;
 						// The target's own tile is dropped, so the enemy stops beside the target
 						// and does not try to enter its tile.
@@ -593,7 +589,7 @@ public class GameManager : GridGenerator {
 					for (int i = 0; i < path.Count; ++i) {
 						// Tiles farther than the remaining actions can pay for are skipped.
 						if (path [i].G <= (_MaxMovementCost * info.pAttribute._ActionCount)) {
-							if (l_FoundMeleeTarget){
+							if (l_FoundRetreatPath){
 								NewPath.Add (path [i]);
 							}else {
 								NewPath.Add (path [i]);
@@ -603,7 +599,7 @@ public class GameManager : GridGenerator {
 								// tile.
 								if (info.pSelectedWeapon!=null && info.pSelectedWeapon._Range > 0 && (l_PathCost - path[i].G) <= info.pSelectedWeapon._Range && IsTargetFreeFromObstacles(info.pAttribute._Height, path[i], attackTarget)) {
 									if ((l_PathCost - path[i].G) <= info.pSelectedWeapon._RetreatRange){									
-										GridTile l_RetreatTile  = GetFartherstTile (path[i], attackTarget._UsedTile, info.pSelectedWeapon._Range); 
+										GridTile l_RetreatTile  = GetFarthestTile (path[i], attackTarget._UsedTile, info.pSelectedWeapon._Range); 
 										if (l_RetreatTile != null) {
 											List<GridTile>  l_FastestPath        = FindPath (info._UsedTile, l_RetreatTile, false, true);
 											if (l_FastestPath != null) {
@@ -647,21 +643,19 @@ public class GameManager : GridGenerator {
 			if (info.pAttribute._ActionCount > 0) {
 
 				if (info.pSelectedWeapon != null && !info.pSelectedWeapon.pIsInCoolDown && info.pSelectedWeapon._Range > 0) {
-					float l_PathCost_c = float.MaxValue;
+					float l_ClosestPathCost = float.MaxValue;
 					UnitInfo attackTarget = null;
 
 					foreach (UnitInfo l_UserInfo in _UsersUnitInfoList) {
 						List<GridTile> l_FastestPath = FindPath (info._UsedTile, l_UserInfo._UsedTile, true, false);
 						float l_PathCost = 0;
 						if (l_FastestPath != null) {
-							if (l_FastestPath != null) {
-								l_PathCost = l_FastestPath[l_FastestPath.Count-1].G;
-							}
+							l_PathCost = l_FastestPath[l_FastestPath.Count-1].G;
 						
 							if (l_PathCost <= info.pSelectedWeapon._Range) {
-								if ((l_PathCost < l_PathCost_c) && IsTargetFreeFromObstacles(info, l_UserInfo)) {
+								if ((l_PathCost < l_ClosestPathCost) && IsTargetFreeFromObstacles(info, l_UserInfo)) {
 									attackTarget = l_UserInfo;
-									l_PathCost_c = l_PathCost;
+									l_ClosestPathCost = l_PathCost;
 								}
 							}
 						}
@@ -738,12 +732,12 @@ public class GameManager : GridGenerator {
 				GUI.Label (new Rect (0, 0, 300, 50), "Unit Movement Cost Avai : " + _MaxMovementCost);
 				GUI.Label (new Rect (0, 20, 300, 50), "Last Path Cost : " + mPathCost);
 				string l_AttackString = string.Empty;
-				string l_Temp = string.Empty;
+				string l_WeaponStatus = string.Empty;
 				string l_AttackType = " No weapon selected ";
 				if (mCurrentInfo.pSelectedWeapon != null && mCurrentInfo.pSelectedWeapon.pCanUse) {
 					l_AttackString = mCurrentInfo.pSelectedWeapon._Range > 0 ? "Attack Ranged " + mCurrentInfo.pSelectedWeapon._Range : "Attack Melee";
-					l_Temp = mCurrentInfo.pSelectedWeapon != null && mCurrentInfo.pSelectedWeapon.pIsInCoolDown ? " - Attack is in COOL DOWN for " + mCurrentInfo.pSelectedWeapon._WeaponName : " Weapon Selected " + mCurrentInfo.pSelectedWeapon._WeaponName;
-					l_AttackType = " Attack Type " + l_AttackString + l_Temp;
+					l_WeaponStatus = mCurrentInfo.pSelectedWeapon != null && mCurrentInfo.pSelectedWeapon.pIsInCoolDown ? " - Attack is in COOL DOWN for " + mCurrentInfo.pSelectedWeapon._WeaponName : " Weapon Selected " + mCurrentInfo.pSelectedWeapon._WeaponName;
+					l_AttackType = " Attack Type " + l_AttackString + l_WeaponStatus;
 				}
 				GUI.Label (new Rect (0, 80, 600, 50), "Unit Actions Count " + mCurrentInfo.pAttribute._ActionCount + l_AttackType);
 			}
@@ -780,11 +774,11 @@ public class GameManager : GridGenerator {
 		mTotalTurns++;
 		foreach (UnitInfo info in _UsersUnitInfoList) {
 			// ResetInfo receives true only for the side whose turn is ending.
-			info.ResetInfo (mTurnStatus == TurnStatus.User ? true : false);
+			info.ResetInfo (mTurnStatus == TurnStatus.User);
 		}
 
 		foreach (UnitInfo info in _EnemyUnitInfoList) {
-			info.ResetInfo (mTurnStatus == TurnStatus.Enemy ? true : false);
+			info.ResetInfo (mTurnStatus == TurnStatus.Enemy);
 		}
 
 		mTurnStatus = mTurnStatus == TurnStatus.User ? TurnStatus.Enemy : TurnStatus.User ;
@@ -794,11 +788,11 @@ public class GameManager : GridGenerator {
 				mCurrentInfo = _UsersUnitInfoList [0];
 				mCurrentInfo.SetColor ();	
 				UpdateWeaponStatus (mCurrentInfo, _EnemyUnitInfoList);
-				ResetHiglightedWalkableArea ();
-				HiglightWalkableArea ();
+				ResetHighlightedWalkableArea ();
+				HighlightWalkableArea ();
 			}
 		} else {
-			ResetHiglightedWalkableArea ();
+			ResetHighlightedWalkableArea ();
 			mCurrentInfo = null;
 		}
 	}

@@ -171,7 +171,6 @@ public class GridGenerator : KAMonoBase
                 break;
             }
             closelist.Add(currentTile);
-            List<GridTile> neighboursCopy = null;
 
             if(currentTile._GridTileIndex == goalTile._GridTileIndex)
             {
@@ -180,7 +179,7 @@ public class GridGenerator : KAMonoBase
             else
             {
                 //this is a copy
-                neighboursCopy = GetNeighbouringTilesCopy(currentTile, goalTile, isAttackPath, checkIsDestFree);
+                List<GridTile> neighboursCopy = GetNeighbouringTilesCopy(currentTile, goalTile, isAttackPath, checkIsDestFree);
 
                 foreach (GridTile g in neighboursCopy)
                 {
@@ -241,10 +240,9 @@ public class GridGenerator : KAMonoBase
 
             foreach (GridTile tile in tilesIn)
             {
-                List<GridTile> neighboursCopy = null;
                 // Only tiles whose G was set or lowered come back, so each layer expands just the
                 // tiles that improved.
-                neighboursCopy = UpdateNeighboursWithCost(tile, maxMovCost);
+                List<GridTile> neighboursCopy = UpdateNeighboursWithCost(tile, maxMovCost);
                 foreach (GridTile node in neighboursCopy)
                 {
                     currentLayerNeighbours.Add(node);
@@ -374,7 +372,7 @@ public class GridGenerator : KAMonoBase
     /// Returns every tile under the XZ rectangle spanned by the two corners. It returns null if
     /// either corner falls outside the grid.
     /// </summary>
-    public List<GridTile> GetGridGridTilesFromArea(Vector3 inMin, Vector3 inMax)
+    public List<GridTile> GetGridTilesFromArea(Vector3 inMin, Vector3 inMax)
     {
         float height = inMin.y;
         float MinX = Mathf.Min(inMin.x, inMax.x) + ErrorOffset;
@@ -393,22 +391,22 @@ public class GridGenerator : KAMonoBase
             return null;
         }
 
-        Vector2 inGridTileIndexMin;
-        if (!GetGridTileIndex(gridMin, out inGridTileIndexMin))
+        Vector2 gridTileIndexMin;
+        if (!GetGridTileIndex(gridMin, out gridTileIndexMin))
         {
             return null;
         }
 
-        Vector2 inGridTileIndexMax;
-        if (!GetGridTileIndex(gridMax, out inGridTileIndexMax))
+        Vector2 gridTileIndexMax;
+        if (!GetGridTileIndex(gridMax, out gridTileIndexMax))
         {
             return null;
         }
 
-        int iFromX = (int)Mathf.Min(inGridTileIndexMin.x, inGridTileIndexMax.x);
-        int iToX = (int)Mathf.Max(inGridTileIndexMin.x, inGridTileIndexMax.x);
-        int iFromY = (int)Mathf.Min(inGridTileIndexMin.y, inGridTileIndexMax.y);
-        int iToY = (int)Mathf.Max(inGridTileIndexMin.y, inGridTileIndexMax.y);
+        int iFromX = (int)Mathf.Min(gridTileIndexMin.x, gridTileIndexMax.x);
+        int iToX = (int)Mathf.Max(gridTileIndexMin.x, gridTileIndexMax.x);
+        int iFromY = (int)Mathf.Min(gridTileIndexMin.y, gridTileIndexMax.y);
+        int iToY = (int)Mathf.Max(gridTileIndexMin.y, gridTileIndexMax.y);
         List<GridTile> allGrids = new List<GridTile>();
         for (int x = iFromX; x <= iToX; x++)
         {
@@ -568,9 +566,9 @@ public class GridGenerator : KAMonoBase
     /// and keeps going while that distance is within radius. It returns null when currTile is
     /// itself the farthest choice.
     /// </summary>
-    public GridTile GetFartherstTile(GridTile currTile, GridTile fromTile, float radius)
+    public GridTile GetFarthestTile(GridTile currTile, GridTile fromTile, float radius)
     {
-        float fartherstCost = float.MinValue;
+        float farthestCost = float.MinValue;
         GridTile retGridTile = null;
         for (int row = -_VerticalTiles; row <= _VerticalTiles; row = row + _VerticalTiles)
         {
@@ -593,9 +591,9 @@ public class GridGenerator : KAMonoBase
                         // Measures between rect corners, not centres; with equal-sized tiles both
                         // give the same distance.
                         float distance = Vector2.Distance(mAllGridTiles[gridTileIndex]._GridTileRect.position, fromTile._GridTileRect.position);
-                        if(distance > fartherstCost)
+                        if(distance > farthestCost)
                         {
-                            fartherstCost = distance;
+                            farthestCost = distance;
                             retGridTile = mAllGridTiles[gridTileIndex];
                         }
                     }
@@ -611,9 +609,9 @@ public class GridGenerator : KAMonoBase
             }
             else
             {
-                if (fartherstCost <= radius)
+                if (farthestCost <= radius)
                 {
-                    GridTile freeTile = GetFartherstTile(retGridTile, fromTile, radius);
+                    GridTile freeTile = GetFarthestTile(retGridTile, fromTile, radius);
                     if (freeTile != null)
                     {
                         return freeTile;
@@ -642,7 +640,7 @@ public class GridGenerator : KAMonoBase
     public void UpdateTiles(Transform inObject)
     {
         Collider inCollider = inObject.GetComponent<Collider>();
-        List<GridTile> gridTiles = GetGridGridTilesFromArea(inCollider.bounds.min, inCollider.bounds.max);
+        List<GridTile> gridTiles = GetGridTilesFromArea(inCollider.bounds.min, inCollider.bounds.max);
         if (gridTiles == null || gridTiles.Count <= 0)
         {
             return;
@@ -716,7 +714,7 @@ public class GridGenerator : KAMonoBase
         }
 
         Collider inCollider = go.GetComponent<Collider>();
-        List<GridTile> gridTiles = this.GetGridGridTilesFromArea(inCollider.bounds.min, inCollider.bounds.max);
+        List<GridTile> gridTiles = this.GetGridTilesFromArea(inCollider.bounds.min, inCollider.bounds.max);
         if (gridTiles == null || gridTiles.Count == 0)
         {
             return false;
@@ -738,7 +736,7 @@ public class GridGenerator : KAMonoBase
         return true;
     }
 
-    public List<GridTile> GetUnlockedGridGridTiles()
+    public List<GridTile> GetUnlockedGridTiles()
     {
         if (mAllGridTiles == null || mAllGridTiles.Count == 0)
         {
@@ -766,7 +764,7 @@ public class GridGenerator : KAMonoBase
     {
         if (inHighlight)
         {
-            HighlightGridTiles(GetUnlockedGridGridTiles());
+            HighlightGridTiles(GetUnlockedGridTiles());
         }
         else
         {
@@ -804,19 +802,19 @@ public class GridGenerator : KAMonoBase
         // does not touch the prefab's shared material.
         Material m = highlightTile.GetComponent<MeshRenderer>().material;
         m.color = _DefaultTileColor;
-        inTile._RefTileOnject = highlightTile;
+        inTile._RefTileObject = highlightTile;
     }
 
-    private void HighlightGridTiles(List<GridTile> inGridGridTiles)
+    private void HighlightGridTiles(List<GridTile> inGridTiles)
     {
-        if (inGridGridTiles == null || inGridGridTiles.Count <= 0 || _GridTileHighlightObject == null)
+        if (inGridTiles == null || inGridTiles.Count <= 0 || _GridTileHighlightObject == null)
         {
             return;
         }
 
         // A new parent is created on every call.
         mHighLightParent = new GameObject("HighlightParent");
-        foreach (GridTile grid in inGridGridTiles)
+        foreach (GridTile grid in inGridTiles)
         {
             AddHighlightTile(grid);
         }
@@ -840,17 +838,17 @@ public class GridGenerator : KAMonoBase
         mHighLightParent = null;
     }
 
-    public bool GetGridTileIndex(GridTile inGridTile, out Vector2 inGridTileIndex)
+    public bool GetGridTileIndex(GridTile inGridTile, out Vector2 outGridTileIndex)
     {
-        inGridTileIndex = Vector2.zero;
+        outGridTileIndex = Vector2.zero;
         if (inGridTile == null)
         {
             return false;
         }
 
         // Index 23 with 10 vertical tiles gives (2,3).
-        inGridTileIndex.x = Mathf.Floor((inGridTile._GridTileIndex / this._VerticalTiles));
-        inGridTileIndex.y = (inGridTile._GridTileIndex - (inGridTileIndex.x * this._VerticalTiles));
+        outGridTileIndex.x = Mathf.Floor((inGridTile._GridTileIndex / this._VerticalTiles));
+        outGridTileIndex.y = (inGridTile._GridTileIndex - (outGridTileIndex.x * this._VerticalTiles));
 
         return true;
     }

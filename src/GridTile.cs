@@ -16,5 +16,5 @@ public class GridTile  {
 	public float	_MovementCost;
 	public float    _ObstacleHeight;
 
-	public GameObject _RefTileOnject;
+	public GameObject _RefTileObject;
 }

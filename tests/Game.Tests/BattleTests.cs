@@ -47,13 +47,13 @@ public class BattleTests
 		GameManager manager = Manager();
 		List<GridTile> tiles = manager.pAllGridTiles;
 		Assert.Equal(100, tiles.Count);
-		Assert.All(tiles, t => Assert.NotNull(t._RefTileOnject));
+		Assert.All(tiles, t => Assert.NotNull(t._RefTileObject));
 		Assert.Contains(tiles, t => !t._IsFree && t._ObstacleHeight == 2);
 		Assert.Contains(tiles, t => t._MovementCost == 2);
 		int lastUser = manager._UsersUnitInfoList[1]._UsedTile._GridTileIndex, firstEnemy = manager._EnemyUnitInfoList[1]._UsedTile._GridTileIndex;
 		Assert.All(tiles.Take(lastUser).Concat(tiles.Skip(firstEnemy)), t => Assert.False(t._IsFree));
 		Assert.Equal(Color.yellow, ColorOf(manager._UsersUnitInfoList[0]));
-		Assert.Contains(tiles, t => t._RefTileOnject.GetComponent<MeshRenderer>().material.color == manager._OneActionTileColor);
+		Assert.Contains(tiles, t => t._RefTileObject.GetComponent<MeshRenderer>().material.color == manager._OneActionTileColor);
 	}
 
 	[Fact]
