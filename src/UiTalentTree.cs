@@ -168,9 +168,9 @@ public class UiTalentTree : KAUI, IJournal
 		mTalentTreeSlotsManager = GetComponent<TalentTreeSlotsManager>();
 		mTalentTreePoints = GetComponent<TalentTreePoints>();
 		string[] skillBarNames = new string[] { "FireMeterOutline", "StaminaMeterOutline", "SpeedMeterOutline" };
-		mSkillProgressBars = new KAWidget[3];
+		mSkillProgressBars = new KAWidget[skillBarNames.Length];
 		
-		for (int i = 0; i < 3; i ++)
+		for (int i = 0; i < skillBarNames.Length; i ++)
 		{
 			KAWidget skillBarContainer = FindItem(skillBarNames[i]);
 			skillBarContainer.SetVisibility(true);
@@ -274,7 +274,7 @@ public class UiTalentTree : KAUI, IJournal
 			KAWidget journalCloseBtn = _JournalUI.FindItem("CloseBtn");
 			if (journalCloseBtn != null)
 			{
-				_JournalUI.FindItem("CloseBtn").SetVisibility(false);
+				journalCloseBtn.SetVisibility(false);
 			}
 		}
     }
@@ -286,17 +286,17 @@ public class UiTalentTree : KAUI, IJournal
 		if (Input.GetMouseButtonUp(0) && pCursorItem != null && mTalentTreeSlotsManager != null && pIsDragItemAttachedToCursor)
 		{
 			//Check the distance
-			TalentTreeSlotsManager.DragUserItemData inItemData = (TalentTreeSlotsManager.DragUserItemData)pCursorItem.GetUserData();
+			TalentTreeSlotsManager.DragUserItemData itemData = (TalentTreeSlotsManager.DragUserItemData)pCursorItem.GetUserData();
 
-			if (inItemData != null && inItemData._SourceSlot != null && inItemData._SourceSlot.pSlotWidget != null)
+			if (itemData != null && itemData._SourceSlot != null && itemData._SourceSlot.pSlotWidget != null)
 			{
-				float dist = Vector3.Distance(pCursorItem.transform.position, inItemData._SourceSlot.pSlotWidget.transform.position);
+				float dist = Vector3.Distance(pCursorItem.transform.position, itemData._SourceSlot.pSlotWidget.transform.position);
 				
 				// A release within this distance of the source slot, e.g. 50 units with the
 				// default 87, puts the skill back in that slot.
 				if (dist < _SlotItemRestoreTinyDistance)
 				{
-					mTalentTreeSlotsManager.PushItemToSlot(inItemData._SourceSlot.pID, inItemData._Source);
+					mTalentTreeSlotsManager.PushItemToSlot(itemData._SourceSlot.pID, itemData._Source);
 				}
 			}
 			
@@ -312,10 +312,10 @@ public class UiTalentTree : KAUI, IJournal
 		{
 			if (pCursorItem == null && mSkillItemDisplayWidgets.Contains(inWidget) && IsEquippable(inWidget))
 			{
-				DragonSkillUserData inUserData = (DragonSkillUserData)inWidget.GetUserData();
+				DragonSkillUserData userData = (DragonSkillUserData)inWidget.GetUserData();
 				// Only a skill at or above its number of levels can be dragged, e.g. a skill with
 				// 3 levels needs _Level >= 3.
-				if (inUserData != null && inUserData.pIsItemInteractive && inUserData.pData._Level >= inUserData.pData._Skill._SkillLevels.Length)
+				if (userData != null && userData.pIsItemInteractive && userData.pData._Level >= userData.pData._Skill._SkillLevels.Length)
 				{
 					KAWidget newDupWidget = DuplicateSkillItem(inWidget);
 					newDupWidget.name += "_Cursor";
@@ -406,8 +406,8 @@ public class UiTalentTree : KAUI, IJournal
 		else if (mSkillItemDisplayWidgets.Contains(inWidget))
 		{
 			//Pushing the item to slot
-			DragonSkillUserData inItemUserData = (DragonSkillUserData) inWidget.GetUserData();
-			if (inItemUserData != null && inItemUserData.pIsItemInteractive)
+			DragonSkillUserData itemUserData = (DragonSkillUserData) inWidget.GetUserData();
+			if (itemUserData != null && itemUserData.pIsItemInteractive)
 			{
 				InvestPoint(inWidget, -1);
 			}
@@ -437,7 +437,7 @@ public class UiTalentTree : KAUI, IJournal
 			{
 				mSkillItemInfo.SetVisibility(inIsHover);
 				mSkillItemInfo.SetText(userData._Skill._Name);
-				UILabel descLabel = (UILabel) mSkillItemInfo.transform.FindChild("Description").GetComponent<UILabel>();
+				UILabel descLabel = mSkillItemInfo.transform.FindChild("Description").GetComponent<UILabel>();
 				if (descLabel != null) descLabel.text = userData._Skill._Description.GetLocalizedString();
 				mSkillItemInfo.SetPosition(inWidget.GetPosition().x + _SkillItemDescBoxOffset.x, inWidget.GetPosition().y + _SkillItemDescBoxOffset.y);
 			}
@@ -454,7 +454,7 @@ public class UiTalentTree : KAUI, IJournal
 		List<int> tempAutoFillInvestCount = new List<int>();
 
 		int targetSkillID = mTalentTreePoints.pAutoFillTargetSkillItemID;
-		AutoFillIteratively(targetSkillID, ref tempAutoFillPathList, ref tempAutoFillInvestCount);
+		AutoFillRecursively(targetSkillID, ref tempAutoFillPathList, ref tempAutoFillInvestCount);
 		for (int i = tempAutoFillPathList.Count - 1; i >= 0; i --)
 		{
 			// Each widget gets one InvestPoint call for each level its skill still lacks.
@@ -469,7 +469,7 @@ public class UiTalentTree : KAUI, IJournal
 	/// Recurses through dependencies with no visited set, so a skill shared by two branches is
 	/// added twice.
 	/// </summary>
-	private void AutoFillIteratively(int inSkillItemID, ref List<KAWidget> inTempAutoFillPathList, ref List<int> inTempAutoFillInvestCount)
+	private void AutoFillRecursively(int inSkillItemID, ref List<KAWidget> inTempAutoFillPathList, ref List<int> inTempAutoFillInvestCount)
 	{
 		DragonSkillData userData = null;
 		KAWidget skillItem = GetSkillWidgetItem(inSkillItemID, out userData);
@@ -482,12 +482,12 @@ public class UiTalentTree : KAUI, IJournal
 			DragonSkill.SkillDependency[] dependencyArray = userData._Skill._Dependency._SkillDependencyArray;
 			foreach (DragonSkill.SkillDependency dependency in dependencyArray)
 			{
-				AutoFillIteratively(dependency._SkillID, ref inTempAutoFillPathList, ref inTempAutoFillInvestCount);
+				AutoFillRecursively(dependency._SkillID, ref inTempAutoFillPathList, ref inTempAutoFillInvestCount);
 			}
 		}
 	}
 
-	private KAWidget GetSkillWidgetItem(int inSkillID, out DragonSkillData inDragonSkillData)
+	private KAWidget GetSkillWidgetItem(int inSkillID, out DragonSkillData outDragonSkillData)
 	{
 		foreach (KAWidget widgetItem in mSkillItemDisplayWidgets)
 		{
@@ -496,13 +496,13 @@ public class UiTalentTree : KAUI, IJournal
 			{
 				if (userData.pData != null && userData.pData._Skill._SkillID == inSkillID)
 				{
-					inDragonSkillData = userData.pData;
+					outDragonSkillData = userData.pData;
 					return widgetItem;
 				}
 			}
 		}
 		
-		inDragonSkillData = null;
+		outDragonSkillData = null;
 		return null;
 	}
 
@@ -807,8 +807,8 @@ public class UiTalentTree : KAUI, IJournal
 		}
 		
 		//Set user data
-		DragonSkillUserData tempUD = new DragonSkillUserData(inDragonSkillRef, curLevelData != null ? curLevelData._ID : 0);
-		skillItemWidget.SetUserData(tempUD);
+		DragonSkillUserData skillUserData = new DragonSkillUserData(inDragonSkillRef, curLevelData != null ? curLevelData._ID : 0);
+		skillItemWidget.SetUserData(skillUserData);
 
 		if (!string.IsNullOrEmpty(inDragonSkillRef._SpriteName))
 		{
@@ -1026,7 +1026,7 @@ public class UiTalentTree : KAUI, IJournal
 					// Arrows are placed from the dependency's position but become children of the
 					// dependent widget, so removing the "Arrow" child on duplication strips them.
 					Vector2 widgetPos = dependencyPos + finalOffsetList[i];
-					KAWidget dupWidget = (KAWidget) Instantiate(widgetList[i]);
+					KAWidget dupWidget = Instantiate(widgetList[i]);
 					dupWidget.name = "Arrow";
 					dupWidget.SetPosition(widgetPos.x, widgetPos.y);
 					dupWidget.SetVisibility(true);
@@ -1244,7 +1244,7 @@ public class UiTalentTree : KAUI, IJournal
 	{
 		for (int i = 0; i < mSkillProgressBars.Length; i ++)
 		{
-			float percent = (float) mTalentTreePoints.pCurrentScorePerGroupArray[i];
+			float percent = mTalentTreePoints.pCurrentScorePerGroupArray[i];
 			
 			if (percent >= 0f)
 			{
@@ -1599,7 +1599,7 @@ public class UiTalentTree : KAUI, IJournal
 	/// </summary>
 	private void TakeAShot(GameObject inCurrentPet)
 	{
-		GameObject myCurrentPet = (GameObject) Instantiate(inCurrentPet);
+		GameObject myCurrentPet = Instantiate(inCurrentPet);
 		
 		// Placed far from the scene so the picture shows no other objects.
 		myCurrentPet.transform.position = new Vector3(5000, 5000, 5000);
@@ -1617,12 +1617,12 @@ public class UiTalentTree : KAUI, IJournal
 		avPictureCamera.OnTakePicture(myCurrentPet, false);
 		UtUtilities.SetLayerRecursively(myCurrentPet, myCurrentPetLayer);
 		
-		Texture2D temp = new Texture2D(pictureCameraInst.camera.targetTexture.width, 
-		                               pictureCameraInst.camera.targetTexture.height, 
-		                               TextureFormat.ARGB32, 
-		                               false);
-		avPictureCamera.OnCopyRenderBuffer(temp);
-		mDragonPicture.SetTexture(temp, false, null);
+		Texture2D picture = new Texture2D(pictureCameraInst.camera.targetTexture.width, 
+		                                  pictureCameraInst.camera.targetTexture.height, 
+		                                  TextureFormat.ARGB32, 
+		                                  false);
+		avPictureCamera.OnCopyRenderBuffer(picture);
+		mDragonPicture.SetTexture(picture, false, null);
 		Destroy(pictureCameraInst);
 		Destroy(myCurrentPet);
 	}
