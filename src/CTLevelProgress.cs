@@ -164,7 +164,7 @@ public class CTLevelProgress : KAMonoBase
 		GenericDB._CloseMessage = "CloseDialogBox";
 		GenericDB.SetButtonVisibility(false, false, true, true); 
 		
-		((KAUI)GenericDB).SetPriority(5);
+		GenericDB.SetPriority(5);
 		
 		GenericDB.SetExclusive(_MaskColor);
 	}
@@ -418,7 +418,6 @@ public class CTLevelProgress : KAMonoBase
 	/// </summary>
 	public bool HasPlayedTutorial()
 	{
-		int result = GetStarsCollected(0);
-		return result >= 0 ? true : false;
+		return GetStarsCollected(0) >= 0;
 	}
 }

@@ -14,10 +14,8 @@ public class KAOpenBack : MonoBehaviour
     private void Start()
     {
         OpenBack sharedInstance = OpenBack.SharedInstance;
-        string text = string.Empty;
-        
 		// Only the Android live code is read, whatever the platform or build.
-		text = _AndroidLive;
+		string text = _AndroidLive;
 
         // An empty or unassigned live code skips the call, so the SDK keeps whatever app code it
         // already had.

@@ -2,11 +2,7 @@
 public enum KeyboardType {
 		DEFAULT,
 		ASCIICAPABLE,
-		/// <summary>
-		/// Member names stay as they are, because renaming one changes the name text used by the
-		/// enum.
-		/// </summary>
-		NUMBERS_ANDP_UNCTUATION,
+		NUMBERS_AND_PUNCTUATION,
 		URL,
 		NUMBER_PAD,
 		PHONE_PAD,

@@ -25,7 +25,7 @@ public class WellFarmItem : FarmItem
     /// </summary>
     public bool pIsFull {
         get {
-            return pWellWaterLevel < pWellMaxCapacity ? false : true;
+            return pWellWaterLevel >= pWellMaxCapacity;
         }
     }
     
@@ -255,11 +255,7 @@ public class WellFarmItem : FarmItem
 
     public override string GetStatusText()
     {
-        string status = string.Empty;
-        
-        status = mWellWaterLevel + "/" + pWellMaxCapacity;
-        
-        return status;
+        return mWellWaterLevel + "/" + pWellMaxCapacity;
     }
     
     private void AddWater()

@@ -11,14 +11,14 @@ public class lordaLix : MonoBehaviour
 		webViewObject = ((WebViewObject)new GameObject("WebViewObject").AddComponent("WebViewObject"));
 		// Logs each page message in brackets, e.g. "CallFromJS[clicked]".
 		webViewObject.Init(((string)(RuntimeServices.Coerce(adType, typeof(string)))),((string)(RuntimeServices.Coerce(guid, typeof(string)))),(msg) => {
-			Debug.Log((string)(RuntimeServices.op_Addition((string)(RuntimeServices.op_Addition("CallFromJS[",((string)(msg)))),"]")));
+			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("CallFromJS[", msg), "]"));
 		});
 		webViewObject.SetVisibility(true);
 		{
-			RuntimePlatform _switch0 = Application.platform;
-			if (_switch0 == RuntimePlatform.OSXEditor || 
-			    _switch0 == RuntimePlatform.OSXPlayer || 
-			    _switch0 == RuntimePlatform.IPhonePlayer)
+			RuntimePlatform platform = Application.platform;
+			if (platform == RuntimePlatform.OSXEditor || 
+			    platform == RuntimePlatform.OSXPlayer || 
+			    platform == RuntimePlatform.IPhonePlayer)
 			{
 				// On macOS and iOS, pages get a window.Unity.call that sends each message by
 				// briefly adding an iframe whose src is 'unity:' plus the message.
