@@ -11,7 +11,7 @@ public class lordaLix : MonoBehaviour
 		webViewObject = ((WebViewObject)new GameObject("WebViewObject").AddComponent("WebViewObject"));
 		// Logs each page message in brackets, e.g. "CallFromJS[clicked]".
 		webViewObject.Init(((string)(RuntimeServices.Coerce(adType, typeof(string)))),((string)(RuntimeServices.Coerce(guid, typeof(string)))),(msg) => {
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("CallFromJS[", msg), "]"));
+			Debug.Log("CallFromJS[" + msg + "]");
 		});
 		webViewObject.SetVisibility(true);
 		{

@@ -1,5 +1,5 @@
-// Stand-in for the Boo runtime (Boo.Lang is not served by NuGet): the conversion and string
-// concatenation that compiled Boo scripts call.
+// Stand-in for the Boo runtime (Boo.Lang is not served by NuGet): the conversion that compiled Boo
+// scripts call.
 using System;
 
 namespace Boo.Lang.Runtime
@@ -11,7 +11,5 @@ namespace Boo.Lang.Runtime
 			if (inValue == null || inToType.IsInstanceOfType(inValue)) return inValue;
 			return inToType == typeof(string) ? inValue.ToString() : Convert.ChangeType(inValue, inToType);
 		}
-
-		public static string op_Addition(string inLeft, string inRight) { return inLeft + inRight; }
 	}
 }
