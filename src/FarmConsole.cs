@@ -31,36 +31,36 @@ public class FarmConsole : MonoBehaviour
 
 				case "LockCells":
 					{
-						var _objectManager = GameObject.Find("PfFarmGridManager");
-						if(_objectManager == null)
+						var gridManagerObject = GameObject.Find("PfFarmGridManager");
+						if(gridManagerObject == null)
 						{
 							KAConsole.WriteLine("Unable to process!!!");
 							return;
 						}
-						var _gridManager = _objectManager.GetComponent<FarmGridManager>();
-						if(_gridManager == null)
+						var gridManager = gridManagerObject.GetComponent<FarmGridManager>();
+						if(gridManager == null)
 						{
 							KAConsole.WriteLine("Unable to process!!");
 							return;
 						}
 
-						var _unlockedCells = _gridManager.GetUnlockedGridCells();
-						if(_unlockedCells != null && _unlockedCells.Count > 0)
+						var unlockedCells = gridManager.GetUnlockedGridCells();
+						if(unlockedCells != null && unlockedCells.Count > 0)
 						{
-							foreach(var _cell in _unlockedCells)
+							foreach(var cell in unlockedCells)
 							{
 								// Only cells whose item list exists and is empty get locked; a
 								// null list leaves the cell unlocked.
-								if(_cell != null && _cell._ItemOnGrids != null && _cell._ItemOnGrids.Count == 0)
+								if(cell != null && cell._ItemOnGrids != null && cell._ItemOnGrids.Count == 0)
 								{
-									_cell._IsUnlocked = false;
+									cell._IsUnlocked = false;
 								}
 							}
 						}
 
 						// Saves even when no cell changed, and the success message prints either
 						// way.
-						_gridManager.SaveUnlockedGrids();
+						gridManager.SaveUnlockedGrids();
 
 						KAConsole.WriteLine("Cleared the cells!!");
 						break;
