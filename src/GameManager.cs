@@ -95,7 +95,7 @@ public class GameManager : GridGenerator {
 
     public void PlaceObjects()
     {
-		int l_AdjustedSpan = 0;
+		int l_PlacedCount = 0;
         foreach (ObjectData data in _Objects)
         {
 			for (int i = 0; i < data._SpawnCount; ++i) {
@@ -109,16 +109,16 @@ public class GameManager : GridGenerator {
 					// with int arguments excludes the upper bound, Count).
 					for (int j = 0; j < _PlacementTries; ++j) {
 						int l_RandomIndex     			 = UnityEngine.Random.Range (0, l_FreeTiles.Count);
-						GridTile l_RandomAvailableRect   = l_FreeTiles[l_RandomIndex];
-						l_RefObject.position = new Vector3 (l_RandomAvailableRect._GridTileRect.xMin, l_RefObject.position.y, l_RandomAvailableRect._GridTileRect.yMin);
+						GridTile l_RandomFreeTile        = l_FreeTiles[l_RandomIndex];
+						l_RefObject.position = new Vector3 (l_RandomFreeTile._GridTileRect.xMin, l_RefObject.position.y, l_RandomFreeTile._GridTileRect.yMin);
 						if (CanPlaceItem (l_RefObject.gameObject)) {
 							l_FoundSuitablePlacement = true;
 							UpdateTiles (l_RefObject);
 							// Each placed object is named by a running count across all ObjectData
 							// entries, so with two entries of 3 and 2 placements the names run 0
 							// to 4.
-							l_RefObject.name = l_AdjustedSpan.ToString ();
-							l_AdjustedSpan++;
+							l_RefObject.name = l_PlacedCount.ToString ();
+							l_PlacedCount++;
 							break;
 						}                               
 					}	
@@ -150,10 +150,10 @@ public class GameManager : GridGenerator {
 		return l_ActionCount > 0;
 	}
 
-	public void UpdateWeaponStatus(UnitInfo unit, List<UnitInfo> _TargetUnitList){	
+	public void UpdateWeaponStatus(UnitInfo unit, List<UnitInfo> targetUnitList){	
 		foreach(WeaponInfo info in unit.pAttribute._WeaponInfo ){
 			info.pCanUse = false;
-			foreach (UnitInfo eInfo in _TargetUnitList) {
+			foreach (UnitInfo eInfo in targetUnitList) {
 				if (info._Range > 0) {
 					List<GridTile> path = FindPath (mCurrentInfo._UsedTile, eInfo._UsedTile, true, false);
 					float	       l_RangedPointToTarget = 0;
